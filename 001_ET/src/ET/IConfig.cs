@@ -1,0 +1,7 @@
+namespace ET
+{
+	public interface IConfig
+	{
+		int Id { get; set; }
+	}
+}

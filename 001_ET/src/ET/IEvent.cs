@@ -1,0 +1,9 @@
+using System;
+
+namespace ET
+{
+	public interface IEvent
+	{
+		Type GetEventType();
+	}
+}

@@ -1,0 +1,7 @@
+namespace ET
+{
+    public interface IWaitType
+    {
+        int Error { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+namespace MongoDB.Bson.Serialization.Attributes
+{
+    /// <summary>
+    /// Attribute with no behaviour; it only marks a member.
+    /// </summary>
+    public class BsonIgnoreAttribute : Attribute
+    {
+        public BsonIgnoreAttribute() { }
+    }
+}
