@@ -1,4 +1,5 @@
 using System;
+using MongoDB.Bson.Serialization.Options;
 
 namespace MongoDB.Bson.Serialization.Attributes
 {
