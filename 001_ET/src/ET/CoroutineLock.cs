@@ -1,0 +1,6 @@
+namespace ET
+{
+	public class CoroutineLock
+	{
+	}
+}
