@@ -211,6 +211,12 @@ namespace UnityEngine
             return null;
         }
 
+        public T GetComponentInChildren<T>(bool includeInactive = false)
+        {
+            T[] found = GetComponentsInChildren<T>(includeInactive);
+            return found.Length > 0 ? found[0] : GetComponent<T>();
+        }
+
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             var list = new List<T>();

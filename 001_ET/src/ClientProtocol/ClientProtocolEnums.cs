@@ -278,5 +278,7 @@ namespace ClientProtocol
         许愿,
         经营购买,
         神秘商队,
+        完成桌面任务,
+        完成心愿单任务,
     }
 }

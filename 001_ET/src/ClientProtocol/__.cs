@@ -122,7 +122,9 @@ namespace ClientProtocol
             背包,
             蒙尘的箱子,
             复制器,
-            神秘的箱子
+            神秘的箱子,
+            炼金锅,
+            秘法容器
         }
         /// <summary>
         /// MaxCount is only a count marker and never a real type.
@@ -133,6 +135,7 @@ namespace ClientProtocol
             物品,
             //容器
             容器,
+            掉落,
             //最大数
             MaxCount,
         }

@@ -31,7 +31,7 @@ namespace ET
                     }
                 case Protocol.GameCmd.Cmd_OfflineTimeLengthResult:
                     // The offline duration arrives as a long in seconds and is only logged.
-                    Debug.Log("你已离线:" + SystemTime.Instance.MiaoToValue(message.Get<long>()));
+                    Debug.Log("你已离线:" + TimeFunc.MiaoToValue(message.Get<long>()));
                     break;
                 //添加新朋友
                 case Protocol.GameCmd.Cmd_AddFriendRequestPush:

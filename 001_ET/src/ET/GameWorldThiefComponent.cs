@@ -85,4 +85,42 @@ namespace ET
             }
         }
     }
+
+    public class GameWorldThiefComponent : Entity
+    {
+        public Transform transform;
+
+        public GameWorldRoleAnimComponent animComponent;
+
+        public GameWorldThiefMoveLogicComponent moveComponent;
+
+        private int clickTime;
+
+        public long curThiefId;
+
+        public void Awake<T>(long thiefId)
+        {
+            curThiefId = thiefId;
+            Player roleEntity = this.GetParent<Player>();
+            animComponent = roleEntity.AddComponent<GameWorldRoleAnimComponent>();
+            moveComponent = roleEntity.AddComponent<GameWorldThiefMoveLogicComponent>();
+            transform.Find("Btn").GetComponent<Button>().onClick.AddListener(ThiefClick);
+        }
+
+        /// <summary>
+        /// Each tap makes the thief run; ThiefClickTimes taps drive it off and pay ThiefAddSilver/60
+        /// minutes of earnings, as the boar pays.
+        /// </summary>
+        public void ThiefClick()
+        {
+            UIWorldComponent.Instance.SpecialRoleClickEffect(moveComponent.transform.position);
+            moveComponent.ThiefRun();
+            clickTime++;
+            if (clickTime >= SingleInstance<Cache>.Instance.baseData.Constant.ThiefClickTimes)
+            {
+                UIWorldComponent.Instance.RemoveSpecialRole(curThiefId, true);
+                UIWorldComponent.Instance.AddSilver(moveComponent.transform.position, LargeNumberHelper.StringPositiveMultiplication(SingleInstance<Cache>.Instance.userInfoCache.userInfo.eachMinSilver, (SingleInstance<Cache>.Instance.baseData.Constant.ThiefAddSilver / 60f).ToString()));
+            }
+        }
+    }
 }

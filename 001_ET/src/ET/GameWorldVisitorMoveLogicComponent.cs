@@ -643,7 +643,7 @@ namespace ET
             // End time is the sell time divided by world speed, so a faster world shortens the
             // wait. Example: sellTime 10000 at wordSpeed 2 ends 5000 after now, in GetTimeStamp
             // units.
-            OperationBuyEndTime = SingleInstance<SystemTime>.Instance.GetTimeStamp() + (long)(OperationBuyTime / UIWorldComponent.Instance.wordSpeed);
+            OperationBuyEndTime = TimeFunc.GetTimeStamp() + (long)(OperationBuyTime / UIWorldComponent.Instance.wordSpeed);
             isOperationBuy = true;
             isStopChange = false;
         }
@@ -653,7 +653,7 @@ namespace ET
             // Set while the purchase is checked each frame; it is cleared on both branches before
             // returning, so Update keeps calling OperationBuy until isOperationBuy turns false.
             isStopChange = true;
-            if (OperationBuyEndTime < SingleInstance<SystemTime>.Instance.GetTimeStamp())
+            if (OperationBuyEndTime < TimeFunc.GetTimeStamp())
             {
                 buyTime.gameObject.SetActive(false);
                 buyState = BuyState.购买完成;
@@ -722,7 +722,7 @@ namespace ET
             {
                 // Fill amount is the remaining fraction of the purchase, counting down from 1 to 0
                 // as the end time nears.
-                buyTimeValue.fillAmount = (float)(OperationBuyEndTime - SingleInstance<SystemTime>.Instance.GetTimeStamp()) / OperationBuyTime;
+                buyTimeValue.fillAmount = (float)(OperationBuyEndTime - TimeFunc.GetTimeStamp()) / OperationBuyTime;
                 isStopChange = false;
             }
         }

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using static Protocol;
+using Protocol;
 namespace ET
 {
     /// <summary>
@@ -133,7 +133,7 @@ namespace ET
                     //登录成功进入游戏
                     Handler.Instance.CreateGameNetWork(SingleInstance<Cache>.Instance.listAreaInfo[0].serverList[0].szAddress);
                     //发送游戏登录消息
-                    ET.ClientProtocol.EnterGame enterGame = new ET.ClientProtocol.EnterGame();
+                    ClientProtocol.EnterGame enterGame = new ClientProtocol.EnterGame();
                     enterGame.lUserId = SingleInstance<Cache>.Instance.AccountInfo._id;
 
 #if UNITY_EDITOR || GM_BUILD

@@ -48,7 +48,7 @@ namespace ET
         {
             // Nothing to count down for an idle plot or one without data.
             if (eLotState == LotState.空闲 || manufacturingResult == null) { return; }
-            long diff = SingleInstance<SystemTime>.Instance.ExecDateDiff2(manufacturingResult.endTime);
+            long diff = TimeFunc.ExecDateDiff2(manufacturingResult.endTime);
 
             // Integer division turns the value into whole seconds, truncating, e.g. 65400 becomes
             // 65.
@@ -252,10 +252,10 @@ namespace ET
         {
             this.manufacturingResult = manufacturingResult;
 
-            Debug.Log("设置时间" + this.manufacturingResult.endTime.ToString() + "=>" + SingleInstance<SystemTime>.Instance.GetTimeStamp().ToString());
+            Debug.Log("设置时间" + this.manufacturingResult.endTime.ToString() + "=>" + TimeFunc.GetTimeStamp().ToString());
             // Timestamps are in milliseconds. A plot counts as busy only with at least one second
             // left; e.g. an endTime 500 ms ahead leaves it idle.
-            if (this.manufacturingResult.endTime - SingleInstance<SystemTime>.Instance.GetTimeStamp() >= 1000)
+            if (this.manufacturingResult.endTime - TimeFunc.GetTimeStamp() >= 1000)
             {
                 eLotState = LotState.忙碌;
                 valueTxt.gameObject.SetActive(true);

@@ -145,6 +145,14 @@ namespace ET
         }
 
         /// <summary>
+        /// Milliseconds left until the timestamp; negative once it has passed.
+        /// </summary>
+        public static long ExecDateDiff2(long timeStamp)
+        {
+            return timeStamp - GetTimeStamp();
+        }
+
+        /// <summary>
         /// 秒数转换
         /// </summary>
         /// <param name="value"></param>

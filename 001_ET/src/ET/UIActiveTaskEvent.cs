@@ -3,15 +3,15 @@ using UnityEngine;
 using UnityEngine.UI;
 namespace ET
 {
-    [UIEvent(UIType.UIActiveTask)]
+    [UIEvent(BundleType.UIActiveTask)]
     public class UIActiveTaskEvent : AUIEvent
     {
         public override async ETTask<UI> OnCreate(UIComponent uiComponent)
         {
             // Reuses an existing UI of this type instead of creating a second one.
-            UI ui = UIComponent.Instance.Get(UIType.UIActiveTask);
+            UI ui = UIComponent.Instance.Get(BundleType.UIActiveTask);
             if (ui == null)
-                ui = EX.CreateUI<UIActiveTaskComponent>(this, UIType.UIActiveTask);
+                ui = EX.CreateUI<UIActiveTaskComponent>(this, BundleType.UIActiveTask);
 
             await ETTask.CompletedTask;
             return ui;
@@ -21,7 +21,7 @@ namespace ET
         {
             // When the panel is removed, it releases the bundle loaded under the panel's type
             // name.
-            SingleInstance<ResCache>.Instance.UnBundle(UIType.UIActiveTask);
+            SingleInstance<ResCache>.Instance.UnBundle(BundleType.UIActiveTask);
         }
     }
 }

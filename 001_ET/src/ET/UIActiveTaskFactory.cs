@@ -11,16 +11,16 @@ namespace ET
         /// </summary>
         public static async void Show()
         {
-            UI ui = UIComponent.Instance.Get(UIType.UIActiveTask);
+            UI ui = UIComponent.Instance.Get(BundleType.UIActiveTask);
             if (ui == null)
-                ui = await  UIComponent.Instance.Create(UIType.UIActiveTask, true);
+                ui = await  UIComponent.Instance.Create(BundleType.UIActiveTask, true);
             UIActiveTaskComponent encyclopedia = ui.GetComponent<UIActiveTaskComponent>();
                 encyclopedia.Show();
         }
 
         public static void Hide()
         {
-            UI ui = UIComponent.Instance.Get(UIType.UIActiveTask);
+            UI ui = UIComponent.Instance.Get(BundleType.UIActiveTask);
             // Hiding a panel that was never created does nothing.
             if (ui == null)
                 return;

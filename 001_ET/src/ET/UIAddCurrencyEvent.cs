@@ -3,14 +3,14 @@ using UnityEngine;
 using UnityEngine.UI;
 namespace ET
 {
-    [UIEvent(UIType.UIAddCurrency)]
+    [UIEvent(BundleType.UIAddCurrency)]
     public class UIAddCurrencyEvent : AUIEvent
     {
         public override async ETTask<UI> OnCreate(UIComponent uiComponent)
         {
-            UI ui = UIComponent.Instance.Get(UIType.UIAddCurrency);
+            UI ui = UIComponent.Instance.Get(BundleType.UIAddCurrency);
             if (ui == null)
-                ui = EX.CreateUI<UIAddCurrencyComponent>(this, UIType.UIAddCurrency);
+                ui = EX.CreateUI<UIAddCurrencyComponent>(this, BundleType.UIAddCurrency);
 
             await ETTask.CompletedTask;
             return ui;
@@ -20,7 +20,7 @@ namespace ET
         {
             // The bundle name is converted with StringToAB, whereas the task panel passes its type
             // name directly.
-            SingleInstance<ResCache>.Instance.UnBundle(AssetBundleHelper.StringToAB(UIType.UIAddCurrency));
+            SingleInstance<ResCache>.Instance.UnBundle(AssetBundleHelper.StringToAB(BundleType.UIAddCurrency));
         }
     }
 }

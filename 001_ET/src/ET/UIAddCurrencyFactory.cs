@@ -12,16 +12,16 @@ namespace ET
         /// </summary>
         public static async void Show(ConsumptionType type)
         {
-            UI ui = UIComponent.Instance.Get(UIType.UIAddCurrency);
+            UI ui = UIComponent.Instance.Get(BundleType.UIAddCurrency);
             if (ui == null)
-                ui = await  UIComponent.Instance.Create(UIType.UIAddCurrency, true);
+                ui = await  UIComponent.Instance.Create(BundleType.UIAddCurrency, true);
             UIAddCurrencyComponent encyclopedia = ui.GetComponent<UIAddCurrencyComponent>();
                 encyclopedia.Show(type);
         }
 
         public static void Hide()
         {
-            UI ui = UIComponent.Instance.Get(UIType.UIAddCurrency);
+            UI ui = UIComponent.Instance.Get(BundleType.UIAddCurrency);
             // Hiding a panel that was never created does nothing.
             if (ui == null)
                 return;

@@ -149,10 +149,50 @@ namespace ET
         
         private void OnAllDelClick()
         {
+            DelEmail request = new DelEmail();
+            request.listEmailId = SingleInstance<EmailCache>.Instance.listEmail.ConvertAll(t => t.lId);
+            SingleInstance<Handler>.Instance.GameRequest(Protocol.GameCmd.Cmd_DelEmailRequest, request, message =>
+            {
+                if (message.code == 400)
+                {
+                    PromotBox.Show(message.Get<string>(), 1.5f);
+                }
+                else if (message.code == 200)
+                {
+                    foreach (long lId in message.Get<DelEmail>().listEmailId)
+                    {
+                        SingleInstance<EmailCache>.Instance.Del(lId);
+                        RemoveAt(lId);
+                    }
+                }
+            });
         }
 
         private void OnAllTakeClick()
         {
+            TakeEmailGoodsRequest request = new TakeEmailGoodsRequest();
+            request.listEmailId = SingleInstance<EmailCache>.Instance.listEmail.FindAll(t => !t.isTake).ConvertAll(t => t.lId);
+            SingleInstance<Handler>.Instance.GameRequest(Protocol.GameCmd.Cmd_TakeEmailForGoods, request, message =>
+            {
+                if (message.code == 400)
+                {
+                    PromotBox.Show(message.Get<string>(), 1.5f);
+                }
+                else if (message.code == 200)
+                {
+                    TakeEmailGoodsResult result = message.Get<TakeEmailGoodsResult>();
+                    SingleInstance<Cache>.Instance.userInfoCache.userInfo.nSeashellCurrency = result.nCurSeashellCurrency;
+                    foreach (EmailPush email in SingleInstance<EmailCache>.Instance.listEmail)
+                    {
+                        if (request.listEmailId.Contains(email.lId))
+                        {
+                            email.isTake = true;
+                        }
+                    }
+                    UIStatusbarCompent.Instance.UpdateUserInfoUI();
+                    UpdateUI();
+                }
+            });
         }
     }
 }

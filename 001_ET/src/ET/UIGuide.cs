@@ -13,7 +13,7 @@ namespace ET
         /// </summary>
         public static void Hide()
         {
-            var ui = UIComponentSystem.Get(UIComponent.Instance, UIType.UIGuide);
+            var ui = UIComponentSystem.Get(UIComponent.Instance, BundleType.UIGuide);
             if (ui == null)
             {
                 return;
@@ -27,10 +27,10 @@ namespace ET
         /// </summary>
         public static async ETTask OldShow(GameObject go,RectTransform rt)
         {
-            var uiGui = UIComponentSystem.Get(UIComponent.Instance, UIType.UIGuide);
+            var uiGui = UIComponentSystem.Get(UIComponent.Instance, BundleType.UIGuide);
             if (uiGui == null)
             {
-                uiGui = await UIComponentSystem.Create(UIComponent.Instance, UIType.UIGuide, true);
+                uiGui = await UIComponentSystem.Create(UIComponent.Instance, BundleType.UIGuide, true);
             }
 
             UIGuideComponent uicom = uiGui.GetComponent<UIGuideComponent>();
@@ -45,10 +45,10 @@ namespace ET
         {
             Debug.Log("指引定位");
 
-            var uiGui = UIComponentSystem.Get(UIComponent.Instance, UIType.UIGuide);
+            var uiGui = UIComponentSystem.Get(UIComponent.Instance, BundleType.UIGuide);
             if (uiGui == null)
             {
-                uiGui = await UIComponentSystem.Create(UIComponent.Instance, UIType.UIGuide, true);
+                uiGui = await UIComponentSystem.Create(UIComponent.Instance, BundleType.UIGuide, true);
             }
 
             UIGuideComponent uicom = uiGui.GetComponent<UIGuideComponent>();
@@ -62,10 +62,10 @@ namespace ET
         /// </summary>
         public static async ETTask ShowRole(string value,Transform target,bool isWorld, System.Action clickAction =null)
         {
-            var uiGui = UIComponentSystem.Get(UIComponent.Instance, UIType.UIGuide);
+            var uiGui = UIComponentSystem.Get(UIComponent.Instance, BundleType.UIGuide);
             if (uiGui == null)
             {
-                uiGui = await UIComponentSystem.Create(UIComponent.Instance, UIType.UIGuide, true);
+                uiGui = await UIComponentSystem.Create(UIComponent.Instance, BundleType.UIGuide, true);
             }
 
             UIGuideComponent uicom = uiGui.GetComponent<UIGuideComponent>();
@@ -77,10 +77,10 @@ namespace ET
         {
             Debug.Log("指引定位");
 
-            var uiGui = UIComponentSystem.Get(UIComponent.Instance, UIType.UIGuide);
+            var uiGui = UIComponentSystem.Get(UIComponent.Instance, BundleType.UIGuide);
             if (uiGui == null)
             {
-                uiGui = await UIComponentSystem.Create(UIComponent.Instance, UIType.UIGuide, true);
+                uiGui = await UIComponentSystem.Create(UIComponent.Instance, BundleType.UIGuide, true);
             }
 
             UIGuideComponent uicom = uiGui.GetComponent<UIGuideComponent>();
@@ -91,10 +91,10 @@ namespace ET
 
         public static async ETTask ShowFinger(Transform rt,bool isWorldTransform,System.Action callback)
         {
-            var uiGui = UIComponentSystem.Get(UIComponent.Instance, UIType.UIGuide);
+            var uiGui = UIComponentSystem.Get(UIComponent.Instance, BundleType.UIGuide);
             if (uiGui == null)
             {
-                uiGui = await UIComponentSystem.Create(UIComponent.Instance, UIType.UIGuide, true);
+                uiGui = await UIComponentSystem.Create(UIComponent.Instance, BundleType.UIGuide, true);
             }
 
             UIGuideComponent uicom = uiGui.GetComponent<UIGuideComponent>();
@@ -110,10 +110,10 @@ namespace ET
         {
             Debug.Log("指引定位");
 
-            var uiGui = UIComponentSystem.Get(UIComponent.Instance, UIType.UIGuide);
+            var uiGui = UIComponentSystem.Get(UIComponent.Instance, BundleType.UIGuide);
             if (uiGui == null)
             {
-                uiGui = await UIComponentSystem.Create(UIComponent.Instance, UIType.UIGuide, true);
+                uiGui = await UIComponentSystem.Create(UIComponent.Instance, BundleType.UIGuide, true);
             }
 
             UIGuideComponent uicom = uiGui.GetComponent<UIGuideComponent>();
@@ -127,10 +127,10 @@ namespace ET
         /// </summary>
         public static async ETTask Show(int taskIndex,GameObject go,Transform rt,bool isWorldTransform,string value,System.Action callback)
         {
-            var uiGui = UIComponentSystem.Get(UIComponent.Instance, UIType.UIGuide);
+            var uiGui = UIComponentSystem.Get(UIComponent.Instance, BundleType.UIGuide);
             if (uiGui == null)
             {
-                uiGui = await UIComponentSystem.Create(UIComponent.Instance, UIType.UIGuide, true);
+                uiGui = await UIComponentSystem.Create(UIComponent.Instance, BundleType.UIGuide, true);
             }
 
             UIGuideComponent uicom = uiGui.GetComponent<UIGuideComponent>();

@@ -130,7 +130,7 @@ namespace ET
             RegComponentEvent();
             Show();
 
-            SingleInstance<EventCenter>.Instance.AddListener<UnityAction>("UpdateStartTaskProgress", Game_UpdateStartTaskProgress);
+            SingleInstance<EventCenter>.Instance.AddListener("UpdateStartTaskProgress", Game_UpdateStartTaskProgress);
         }
 
         public void Update()
@@ -1146,7 +1146,7 @@ namespace ET
             BaseActiveTasks curBaseTask = SingleInstance<Cache>.Instance.baseData.ListBaseActiveTasks.Find(t => t.lId == curUserTask.curTaskId);
             if (SingleInstance<Cache>.Instance.userInfoCache.userInfo.activeTasksOnlineTime.receiveTasks.Contains(curUserTask.curTaskId) == false)
             {
-                long curOnlineTime = curUserTask.onlineTime + (SingleInstance<SystemTime>.Instance.GetTimeStamp() - curUserTask.startTime) / 1000;
+                long curOnlineTime = curUserTask.onlineTime + (TimeFunc.GetTimeStamp() - curUserTask.startTime) / 1000;
                 activeTaskRedPoint.gameObject.SetActive(curOnlineTime >= curBaseTask.finishCriteria);
             }
             else
@@ -1154,7 +1154,7 @@ namespace ET
                 BaseActiveTasks nextTask = SingleInstance<Cache>.Instance.baseData.ListBaseActiveTasks.Find(t => t.taskType == curBaseTask.taskType && t.sort == curBaseTask.sort + 1);
                 if (nextTask != null)
                 {
-                    long curOnlineTime = curUserTask.onlineTime + (SingleInstance<SystemTime>.Instance.GetTimeStamp() - curUserTask.startTime) / 1000;
+                    long curOnlineTime = curUserTask.onlineTime + (TimeFunc.GetTimeStamp() - curUserTask.startTime) / 1000;
                     activeTaskRedPoint.gameObject.SetActive(curOnlineTime >= nextTask.finishCriteria);
                 }
             }

@@ -45,7 +45,7 @@ namespace ET
                 ratingValue.text = temp.ratingValue;
                 // Any type other than GOOD shows the bad icon; InitState hides both first so only
                 // one is visible.
-                if (temp.ratingType == UserRatingType.BUILDING_RATING_TYPE_GOOD)
+                if (temp.ratingType == RatingType.好评)
                 {
                     goodIcon.gameObject.SetActive(true);
                 }

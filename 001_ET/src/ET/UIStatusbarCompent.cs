@@ -466,12 +466,12 @@ namespace ET
                 // Seconds left until the next stamina point: the restore interval is 120000 ms
                 // (two minutes) after starRestoreStaminaTime. Example: restore started 30 s ago
                 // gives 90000 ms left, shown as 90 s.
-                var second = SingleInstance<SystemTime>.Instance.ExecDateDiff2(SingleInstance<Cache>.Instance.userInfoCache.userInfo.starRestoreStaminaTime + 120000) / 1000;
+                var second = TimeFunc.ExecDateDiff2(SingleInstance<Cache>.Instance.userInfoCache.userInfo.starRestoreStaminaTime + 120000) / 1000;
                 restoreTimeTxt.text = TimeFunc.MiaoToSFM(second);
                 // Once the two-minute interval has passed, the server is asked to settle stamina.
                 // This runs every frame until the reply moves starRestoreStaminaTime forward, so
                 // several requests can go out before it arrives.
-                if (SingleInstance<SystemTime>.Instance.GetTimeStamp() - SingleInstance<Cache>.Instance.userInfoCache.userInfo.starRestoreStaminaTime >= 120000)
+                if (TimeFunc.GetTimeStamp() - SingleInstance<Cache>.Instance.userInfoCache.userInfo.starRestoreStaminaTime >= 120000)
                 {
                     CheckStamins();
                 }
@@ -480,15 +480,15 @@ namespace ET
 
             // Online time in seconds is the stored total plus the milliseconds since startTime,
             // divided by 1000.
-            curOnlineTime = SingleInstance<Cache>.Instance.userInfoCache.userInfo.activeTasksOnlineTime.onlineTime + (SingleInstance<SystemTime>.Instance.GetTimeStamp() - SingleInstance<Cache>.Instance.userInfoCache.userInfo.activeTasksOnlineTime.startTime) / 1000;
+            curOnlineTime = SingleInstance<Cache>.Instance.userInfoCache.userInfo.activeTasksOnlineTime.onlineTime + (TimeFunc.GetTimeStamp() - SingleInstance<Cache>.Instance.userInfoCache.userInfo.activeTasksOnlineTime.startTime) / 1000;
 
-            if (SingleInstance<Cache>.Instance.userInfoCache.userInfo.unUseStaminaTime > SingleInstance<SystemTime>.Instance.GetTimeStamp())
+            if (SingleInstance<Cache>.Instance.userInfoCache.userInfo.unUseStaminaTime > TimeFunc.GetTimeStamp())
             {
                 // starInfiniteTime is set when the component is created, so the bar's full length
                 // runs from then until unUseStaminaTime, not from when the unlimited stamina was
                 // granted.
                 var alltime = SingleInstance<Cache>.Instance.userInfoCache.userInfo.unUseStaminaTime - starInfiniteTime;
-                var curTime = SingleInstance<Cache>.Instance.userInfoCache.userInfo.unUseStaminaTime - SingleInstance<SystemTime>.Instance.GetTimeStamp();
+                var curTime = SingleInstance<Cache>.Instance.userInfoCache.userInfo.unUseStaminaTime - TimeFunc.GetTimeStamp();
                 if (!infiniteStaminaImg.gameObject.activeSelf)
                 {
                     infiniteStaminaImg.gameObject.SetActive(true);
@@ -655,7 +655,7 @@ namespace ET
                             moveEndAction?.Invoke();
 
                             AudioClip receiveClip = EX.GetBundle<AudioClip>(Game.Scene, "ReceiveCurrencyMusic");
-                            SingleInstance<MusicManager>.Instance.PlayEffect(receiveClip, volumn: 0.5f);
+                            SingleInstance<MusicManager>.Instance.PlayEffect(receiveClip, volume: 0.5f);
 
                             endTransform.DOKill();
                             endTransform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
@@ -736,7 +736,7 @@ namespace ET
             }
 
             // The type's sound plays once per call, before any coins are made.
-            SingleInstance<MusicManager>.Instance.PlayEffect(endClip, volumn: 0.5f);
+            SingleInstance<MusicManager>.Instance.PlayEffect(endClip, volume: 0.5f);
 
             AudioClip receiveClip = EX.GetBundle<AudioClip>(Game.Scene, "ReceiveCurrencyMusic");
             // One flying object is made per createCount. Without isActionOnce the callback runs
@@ -778,7 +778,7 @@ namespace ET
                             {
                                 moveEndAction?.Invoke();
 
-                                SingleInstance<MusicManager>.Instance.PlayEffect(receiveClip, volumn: 0.1f);
+                                SingleInstance<MusicManager>.Instance.PlayEffect(receiveClip, volume: 0.1f);
                                 endTransform.parent.DOKill();
 
                                 endTransform.parent.localScale = new Vector3(0.8f, 0.8f, 0.8f);

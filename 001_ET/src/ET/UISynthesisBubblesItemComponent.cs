@@ -90,7 +90,7 @@ namespace ET
         {
             // The remaining time is in milliseconds; dividing by 1000 gives whole seconds, for
             // example 2500 becomes 2.
-            long cur=SingleInstance<SystemTime>.Instance.ExecDateDiff2(disappearTime);
+            long cur=TimeFunc.ExecDateDiff2(disappearTime);
 
             cur = cur / 1000;
 

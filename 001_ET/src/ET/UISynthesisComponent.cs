@@ -756,7 +756,7 @@ namespace ET
                             UISynthesisBubblesItemComponent bubbles = await CreateSynthesisBubblesItemUI.Create();
                             bubbles.transform.SetParent(bubblesParent, false);
                             bubbles.transform.position = lattices[targetLattice].transform.position;
-                            bubbles.SetDate(dragItemDate.lId, SingleInstance<SystemTime>.Instance.GetTimeStamp() + 600000);
+                            bubbles.SetDate(dragItemDate.lId, TimeFunc.GetTimeStamp() + 600000);
                             bubbles.BubblesAction = () => { BobblesDatePanel(bubbles); };
                         }
                     }
@@ -930,7 +930,7 @@ namespace ET
         {
             // Blocked only when stamina is 0 or below and the unlimited-stamina end time has
             // passed.
-            if (SingleInstance<Cache>.Instance.userInfoCache.userInfo.Stamina <= 0&& SingleInstance<Cache>.Instance.userInfoCache.userInfo.unUseStaminaTime< SingleInstance<SystemTime>.Instance.GetTimeStamp())
+            if (SingleInstance<Cache>.Instance.userInfoCache.userInfo.Stamina <= 0&& SingleInstance<Cache>.Instance.userInfoCache.userInfo.unUseStaminaTime< TimeFunc.GetTimeStamp())
             {
                 PromotBox.Show("体力不足");
                 AudioClip clip = EX.GetBundle<AudioClip>(Game.Scene, "SynthesisUnProduces");
@@ -1743,13 +1743,13 @@ namespace ET
                 }
                 else
                 {
-                    bool isCurHasten = useItem.countdownEndTime > SingleInstance<SystemTime>.Instance.GetTimeStamp();
+                    bool isCurHasten = useItem.countdownEndTime > TimeFunc.GetTimeStamp();
                     //需要倒计时时加速按钮的开启与时间显示
                     hastenBtn.gameObject.SetActive(isCurHasten);
                     sellBtn.gameObject.SetActive(!isCurHasten);
                     if (isCurHasten)
                     {
-                        long remainingTime = SingleInstance<SystemTime>.Instance.ExecDateDiff2(useItem.countdownEndTime);
+                        long remainingTime = TimeFunc.ExecDateDiff2(useItem.countdownEndTime);
                         remainingTime = remainingTime / 1000;
                         if (isCurHastenFree)
                         {
@@ -1843,7 +1843,7 @@ namespace ET
                     AudioClip audioClip = EX.GetBundle<AudioClip>(Game.Scene, "button");
                     SingleInstance<MusicManager>.Instance.PlayEffect(audioClip);
                 });
-                bool isCurHasten = com.disappearTime > SingleInstance<SystemTime>.Instance.GetTimeStamp();
+                bool isCurHasten = com.disappearTime > TimeFunc.GetTimeStamp();
                 hastenBtn.gameObject.SetActive(isCurHasten);
                 if (isCurHasten)
                 {
@@ -1953,11 +1953,11 @@ namespace ET
                     UserSynthesis curSynthesis = SingleInstance<Cache>.Instance.userInfoCache.userInfo.listUserSyntheses.Find(t => t.lattice == curDetailLattice);
                     // Uses a 1000 ms margin, so the button hides about a second before the
                     // countdown ends.
-                    bool isCurHasten = curSynthesis.countdownEndTime - 1000 > SingleInstance<SystemTime>.Instance.GetTimeStamp();
+                    bool isCurHasten = curSynthesis.countdownEndTime - 1000 > TimeFunc.GetTimeStamp();
                     hastenBtn.gameObject.SetActive(isCurHasten);
                     if (isCurHasten)
                     {
-                        long remainingTime = SingleInstance<SystemTime>.Instance.ExecDateDiff2(curSynthesis.countdownEndTime - 1000);
+                        long remainingTime = TimeFunc.ExecDateDiff2(curSynthesis.countdownEndTime - 1000);
                         remainingTime = remainingTime / 1000;
                         if (isCurHastenFree)
                         {
@@ -2399,7 +2399,7 @@ namespace ET
                 DetailShow(-1, false, true, com);
                 return;
             }
-            if (com.disappearTime < SingleInstance<SystemTime>.Instance.GetTimeStamp())
+            if (com.disappearTime < TimeFunc.GetTimeStamp())
             {
                 PromotBox.Show("泡泡不存在");
                 DetailShow(-1, false, true, com);
@@ -2522,7 +2522,7 @@ namespace ET
             {
                 case 1001:
                     //满足条件后设置合成UI组件的遮罩层0,1（载具1级生产），
-                    UIStatusbarCompent.Instance.GuideMaskShow();
+                    UIStatusbarCompent.Instance.GuideMaskShow(null);
                     UIGuide.ShowRole($"在合成界面<color=\"#FF0000\">完成订单</color>任务，即可获得<color=\"#FF0000\">星星</color>。" ,GuideRoleTansform.bottom, () =>
                     {
                         UIStatusbarCompent.Instance.GuideMaskHide();

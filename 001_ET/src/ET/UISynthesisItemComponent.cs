@@ -220,7 +220,7 @@ namespace ET
             // This Find result is used without a null check. The props handler below does check
             // it.
             ClientProtocol.UserSynthesis userSyntheses = SingleInstance<Cache>.Instance.userInfoCache.userInfo.listUserSyntheses.Find(t => t.lattice == latticeInt);
-            if(userSyntheses.countdownEndTime > SingleInstance<SystemTime>.Instance.GetTimeStamp())
+            if(userSyntheses.countdownEndTime > TimeFunc.GetTimeStamp())
             {
                 return;
             }
@@ -248,7 +248,7 @@ namespace ET
             {
                 return;
             }
-            if (userSyntheses.countdownEndTime > SingleInstance<SystemTime>.Instance.GetTimeStamp())
+            if (userSyntheses.countdownEndTime > TimeFunc.GetTimeStamp())
             {
                 return;
             }
@@ -655,7 +655,7 @@ namespace ET
             {
                 // Props have no click count; they are in CD while the server end time is still
                 // ahead of the current timestamp.
-                isInCD = curAS.countdownEndTime > SingleInstance<SystemTime>.Instance.GetTimeStamp();
+                isInCD = curAS.countdownEndTime > TimeFunc.GetTimeStamp();
             }
             timeImg.gameObject.SetActive(isInCD);
             if (isInCD)
@@ -664,7 +664,7 @@ namespace ET
                 // The remaining time comes back in milliseconds and is cut to whole seconds so it
                 // shares a unit with countdown. Example: 30500 ms with countdown 60 gives 30 / 60,
                 // a fill of 0.5.
-                long nDiff = SingleInstance<SystemTime>.Instance.ExecDateDiff2(curAS.countdownEndTime);
+                long nDiff = TimeFunc.ExecDateDiff2(curAS.countdownEndTime);
                 nDiff = nDiff / 1000;
                 cdImg.fillAmount = (float)nDiff / curBaseData.countdown;
             }

@@ -157,7 +157,7 @@ namespace ET
 
                     if (curTask.LimitTime < TimeFunc.GetTimeStamp())
                     {
-                        UIComponentSystem.Get(UIComponent.Instance, UIType.UISynthesis).GetComponent<UISynthesisComponent>().InitTaskRequest();
+                        UIComponentSystem.Get(UIComponent.Instance, BundleType.UISynthesis).GetComponent<UISynthesisComponent>().InitTaskRequest();
                     }
                 }
                 else if (!time.text.Equals("已过时"))

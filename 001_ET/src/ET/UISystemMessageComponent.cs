@@ -41,16 +41,16 @@ namespace ET
         }
     }
 
-    [UIEvent(UIType.UISystemMessage)]
+    [UIEvent(BundleType.UISystemMessage)]
     public class UISystemMessageEvent : AUIEvent
     {
         public override async ETTask<UI> OnCreate(UIComponent uiComponent)
         {
             // Reuses an existing banner instead of creating a second one.
-            UI ui = UIComponentSystem.Get(UIComponent.Instance, UIType.UISystemMessage);
+            UI ui = UIComponentSystem.Get(UIComponent.Instance, BundleType.UISystemMessage);
             if (ui == null)
             {
-                ui = EX.CreateUI<UISystemMessageComponent>(this, UIType.UISystemMessage);
+                ui = EX.CreateUI<UISystemMessageComponent>(this, BundleType.UISystemMessage);
             }
             await ETTask.CompletedTask;
             return ui;
@@ -58,7 +58,7 @@ namespace ET
 
         public override void OnRemove(UIComponent uiComponent)
         {
-            ResCache.Instance.UnBundle(AssetBundleHelper.StringToAB(UIType.UILogin));
+            ResCache.Instance.UnBundle(AssetBundleHelper.StringToAB(BundleType.UILogin));
         }
     }
 }

@@ -738,7 +738,7 @@ namespace ET
 
             if (UIMainCompent.Instance.isInWorld)
             {
-                SingleInstance<MusicManager>.Instance.PlayEffect(audio4, volumeScale: 0.5f);
+                SingleInstance<MusicManager>.Instance.PlayEffect(audio4, volume: 0.5f);
             }
 
 

@@ -195,7 +195,7 @@ namespace ET
                                 await TimerComponent.Instance.WaitAsync(5000);
 
                                 isMoving = false;
-                            }, doesTwoPointDirection:false);
+                            }, nextSetFlipX:false);
 
                         }
                         else
@@ -250,7 +250,7 @@ namespace ET
                         await TimerComponent.Instance.WaitAsync(5000);
                         
                         isMoving = false;
-                    }, doesTwoPointDirection:false);
+                    }, nextSetFlipX:false);
                 }
                 else
                 {
@@ -267,7 +267,7 @@ namespace ET
                         worker.SetFlipX(true);
                         SelfPlayAnim("坐", 1);
                         isMoving = false;
-                    },doesTwoPointDirection:false);                   
+                    },nextSetFlipX:false);                   
                 }
             }
             else

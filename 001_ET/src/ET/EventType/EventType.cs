@@ -70,6 +70,10 @@ namespace ET.EventType
         public LoginResult value;
     }
 
+    public struct ManufacturingEndEvent
+    {
+    }
+
     public struct ManufacturingEvent
     {
         public ManufacturingResult manufacturingResult;
@@ -84,6 +88,10 @@ namespace ET.EventType
     public struct SellGoodsFinish
     {
         public long cursellId;
+    }
+
+    public struct TickGuideEvent
+    {
     }
 
     public struct UpdateHeroStateEvent

@@ -1,0 +1,136 @@
+using System;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ET.Tests
+{
+    /// <summary>
+    /// The real start as the example host runs it (the scene, Init, the frame loop), against the
+    /// stand-in server started in this process. Each Start begins a new session with a new account.
+    /// </summary>
+    public static class Session
+    {
+        public static GameServer.Server Server;
+        private static int accounts;
+
+        /// <summary>
+        /// The player's state on the server can be shaped before the game enters (player).
+        /// </summary>
+        public static string Start(Action<ClientProtocol.UserInfo> player = null, string account = null, string password = "123456", bool toMain = true)
+        {
+            if (Server == null)
+            {
+                Server = GameServer.Server.Start(0, 0);
+            }
+            Reset();
+            account ??= "test" + Interlocked.Increment(ref accounts);
+            if (player != null)
+            {
+                lock (Server.Gate)
+                {
+                    GameServer.Player p = Server.Register(account, password);
+                    Server.NewPlayer(p);
+                    player(p.User);
+                }
+            }
+            Host.BuildScene().AddComponent<Init>();
+            Options.Instance.LoginAddress = "127.0.0.1:" + Server.LoginPort;
+            Options.Instance.Account = account;
+            Options.Instance.Password = password;
+            if (toMain)
+            {
+                RunUntil(() => UI("UIMain") != null);
+            }
+            return account;
+        }
+
+        /// <summary>
+        /// Ends the previous session: its links, its singletons, its entities and scene objects.
+        /// </summary>
+        private static void Reset()
+        {
+            Game.Scene.Dispose();
+            foreach (Type type in typeof(Entry).Assembly.GetTypes())
+            {
+                if (typeof(Entity).IsAssignableFrom(type))
+                {
+                    type.GetField("Instance", BindingFlags.Static | BindingFlags.Public)?.SetValue(null, null);
+                }
+                Type baseType = type.BaseType;
+                if (baseType == null || !baseType.IsGenericType || baseType.GetGenericTypeDefinition() != typeof(SingleInstance<>))
+                {
+                    continue;
+                }
+                FieldInfo field = baseType.GetField("instance", BindingFlags.Static | BindingFlags.NonPublic);
+                if (field.GetValue(null) is NetWork net)
+                {
+                    net.GetLogin()?.Close();
+                    net.GameClose();
+                }
+                field.SetValue(null, null);
+            }
+            DG.Tweening.DOTween.KillAll();
+            Engine.Reset();
+            CodeLoader.Instance.Update = null;
+            Defines.isLoding = false;
+            MelravanGameHelper.lastShowAdTime = 0;
+        }
+
+        public static UI UI(string name)
+        {
+            return UIComponent.Instance == null ? null : UIComponentSystem.Get(UIComponent.Instance, name);
+        }
+
+        /// <summary>
+        /// Runs frames until the condition holds; the network answers in real time meanwhile.
+        /// </summary>
+        public static void RunUntil(Func<bool> condition, float realSeconds = 20)
+        {
+            DateTime end = DateTime.Now.AddSeconds(realSeconds);
+            while (!condition())
+            {
+                if (DateTime.Now > end)
+                {
+                    throw new TimeoutException("the condition did not come true:\n" + Engine.Print(null));
+                }
+                Engine.Step();
+                Thread.Sleep(1);
+            }
+        }
+
+        /// <summary>
+        /// Runs frames for this much game time.
+        /// </summary>
+        public static void Run(float gameSeconds)
+        {
+            float end = Time.time + gameSeconds;
+            while (Time.time < end)
+            {
+                Engine.Step();
+                Thread.Sleep(0);
+            }
+        }
+
+        public static GameObject Find(string path)
+        {
+            GameObject go = GameObject.Find(path);
+            Assert.True(go != null, "no object at " + path);
+            return go;
+        }
+
+        public static void Click(string path)
+        {
+            Assert.True(Engine.Click(Find(path)), "nothing to click at " + path);
+            Run(0.1f);
+        }
+
+        public static string Text(string path)
+        {
+            return Find(path).GetComponent<UnityEngine.UI.Text>().text;
+        }
+    }
+}
