@@ -1,7 +1,7 @@
 // The host's part: plays Unity's role for ET.Init. It builds the scene objects the game finds
 // (/Global, /Global/UI with its layers), adds Init, runs the stand-in frame loop in real time and
 // reads typed commands from standard input:
-//   click PATH | drag PATH PATH | print [PATH] | wait SECONDS | quit
+//   click PATH | drag PATH PATH | type PATH TEXT | print [PATH] | wait SECONDS | quit
 // Options: --login HOST:PORT  --account NAME  --password WORD  --hotfix URL  --async
 using System;
 using System.Collections.Concurrent;
@@ -67,11 +67,14 @@ public static class Program
                 case "click":
                     Console.WriteLine(Engine.Click(GameObject.Find(words[1])) ? "clicked " + words[1] : "nothing to click at " + words[1]);
                     break;
+                case "type":
+                    GameObject.Find(words[1]).GetComponent<UnityEngine.UI.InputField>().text = words[2];
+                    break;
                 case "drag":
                     Console.WriteLine(Engine.Drag(GameObject.Find(words[1]), GameObject.Find(words[2])) ? "dragged" : "nothing to drag");
                     break;
                 default:
-                    Console.WriteLine("commands: click PATH | drag PATH PATH | print [PATH] | wait SECONDS | quit");
+                    Console.WriteLine("commands: click PATH | drag PATH PATH | type PATH TEXT | print [PATH] | wait SECONDS | quit");
                     break;
             }
         }

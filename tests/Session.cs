@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -27,6 +29,7 @@ namespace ET.Tests
                 Server = GameServer.Server.Start(0, 0);
             }
             Reset();
+            Application.dataPath = AssetsFolder();
             account ??= "test" + Interlocked.Increment(ref accounts);
             if (player != null)
             {
@@ -49,10 +52,20 @@ namespace ET.Tests
         }
 
         /// <summary>
+        /// The source tree's Assets folder, wherever the tests were built.
+        /// </summary>
+        private static string AssetsFolder([CallerFilePath] string file = null)
+        {
+            return Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(file)), "Assets");
+        }
+
+        /// <summary>
         /// Ends the previous session: its links, its singletons, its entities and scene objects.
         /// </summary>
         private static void Reset()
         {
+            // Leftovers of the previous session (a request's retry) run on the frame queue, where errors are logged.
+            SynchronizationContext.SetSynchronizationContext(ThreadSynchronizationContext.Instance);
             Game.Scene.Dispose();
             foreach (Type type in typeof(Entry).Assembly.GetTypes())
             {
@@ -125,6 +138,12 @@ namespace ET.Tests
         public static void Click(string path)
         {
             Assert.True(Engine.Click(Find(path)), "nothing to click at " + path);
+            Run(0.1f);
+        }
+
+        public static void Drag(string from, string to)
+        {
+            Assert.True(Engine.Drag(Find(from), Find(to)), "nothing to drag at " + from);
             Run(0.1f);
         }
 

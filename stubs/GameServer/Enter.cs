@@ -21,6 +21,7 @@ namespace GameServer
         {
             Player p = Attach(c, m);
             p.User.eachMinSilver = MinSilver(p);
+            OnEnter(p);
             c.Push(GameCmd.Cmd_MinSilverInfo, p.User.eachMinSilver);
             c.Push(GameCmd.Cmd_SignInInfo, p.SignIn);
             c.Push(GameCmd.Cmd_TaskInfo, p.TaskRecord);

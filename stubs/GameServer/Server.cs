@@ -56,6 +56,11 @@ namespace GameServer
     {
         public Player Player;
         public readonly Stream Stream;
+        /// <summary>
+        /// The command of the request being answered (-1: none). A timed push of that command must
+        /// wait: the client would take it for the reply it waits for.
+        /// </summary>
+        public volatile int Serving = -1;
         readonly TcpClient client;
         readonly List<SocketModel> pushes = new List<SocketModel>();
 
@@ -129,13 +134,18 @@ namespace GameServer
         public Data Data;
         public int LoginPort;
         public int GamePort;
-        public readonly Dictionary<string, Player> Accounts = new Dictionary<string, Player>();
-        public readonly Dictionary<long, Player> Players = new Dictionary<long, Player>();
+        // The players outlive Stop: a server started again in the same process knows them, as the game's
+        // server keeps them in its database. A new process starts with none.
+        static readonly Dictionary<string, Player> accounts = new Dictionary<string, Player>();
+        static readonly Dictionary<long, Player> players = new Dictionary<long, Player>();
+        static readonly object gate = new object();
+        static long lastId = 10000;
+        public readonly Dictionary<string, Player> Accounts = accounts;
+        public readonly Dictionary<long, Player> Players = players;
         /// <summary>
         /// Held while a request is handled; anything else that touches the players holds it too.
         /// </summary>
-        public readonly object Gate = new object();
-        long lastId = 10000;
+        public readonly object Gate = gate;
         readonly Dictionary<int, Handle> login = new Dictionary<int, Handle>();
         readonly Dictionary<int, Handle> game = new Dictionary<int, Handle>();
         readonly List<TcpListener> listeners = new List<TcpListener>();
@@ -231,7 +241,9 @@ namespace GameServer
                 SocketModel m;
                 while ((m = NetIO.ReadFrame(c.Stream)) != null)
                 {
+                    c.Serving = m.command;
                     c.Send(Dispatch(c, m));
+                    c.Serving = -1;
                     c.SendPushes();
                 }
             }

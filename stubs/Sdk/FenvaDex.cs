@@ -278,6 +278,7 @@ namespace FenvaDex.Union.PersonalPrivacySetting
     {
         public void OpenPersonalPrivacySettingsWindow()
         {
+            UnityEngine.Debug.Log("SDK stand-in: the privacy settings window (the SDK's own window, not drawn here)");
         }
     }
 }

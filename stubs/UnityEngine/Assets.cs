@@ -1,5 +1,6 @@
 // Stand-in for Unity's asset loading: UnityEditor.AssetDatabase, Resources, AssetBundle and their async operations.
-// Text assets that exist under the Assets folder are read from the file; any other asset is a blank placeholder (missing art).
+// Text assets that exist under the Assets folder are read from the file, a prefab file gives the children its code counts;
+// any other asset is a blank placeholder (missing art).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,6 +29,23 @@ namespace UnityEngine
             if (type == typeof(TextAsset) && File.Exists(file))
             {
                 return new TextAsset(File.ReadAllText(file), File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(path) };
+            }
+            if (type == typeof(GameObject) && File.Exists(file))
+            {
+                // A prefab file holds no art, only the children its code counts rather than finds: lines "path/name N"
+                // add N placeholder children named name under path ("path/name N off": inactive ones, as pools start).
+                var prefab = GameObject.Placeholder(Path.GetFileNameWithoutExtension(path), true);
+                foreach (string line in File.ReadAllLines(file))
+                {
+                    string[] words = line.Split(' ');
+                    int slash = words[0].LastIndexOf('/');
+                    Transform parent = prefab.transform.Find(words[0].Substring(0, slash));
+                    for (int i = int.Parse(words[1]); i > 0; i--)
+                    {
+                        parent.NewChild(words[0].Substring(slash + 1)).gameObject.SetActive(words.Length < 3);
+                    }
+                }
+                return prefab;
             }
             return Placeholder(type, Path.GetFileNameWithoutExtension(path));
         }

@@ -513,13 +513,22 @@ namespace UnityEngine
             return children[index];
         }
 
-        // Relative path "a/b/c"; inactive children are found too.
+        // Relative path "a/b/c"; inactive children are found too. Stand-in only, for the host's paths: "b[2]" is the
+        // third child named b (Unity's Find cannot tell same-named siblings apart).
         public Transform Find(string path)
         {
             Transform t = this;
-            foreach (string part in path.Split('/'))
+            foreach (string step in path.Split('/'))
             {
-                Transform next = t.children.Find(c => c.gameObject.name == part);
+                string part = step;
+                int index = 0;
+                if (part.EndsWith("]") && part.IndexOf('[') > 0)
+                {
+                    index = int.Parse(part.Substring(part.IndexOf('[') + 1).TrimEnd(']'));
+                    part = part.Substring(0, part.IndexOf('['));
+                }
+                List<Transform> same = t.children.FindAll(c => c.gameObject.name == part);
+                Transform next = index < same.Count ? same[index] : null;
                 if (next == null && t.gameObject.placeholder)
                 {
                     next = t.NewChild(part);
@@ -533,7 +542,7 @@ namespace UnityEngine
             return t;
         }
 
-        Transform NewChild(string name)
+        internal Transform NewChild(string name)
         {
             Transform t = GameObject.Placeholder(name, false).transform;
             t.SetParent(this, false);

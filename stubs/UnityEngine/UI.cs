@@ -384,7 +384,14 @@ namespace UnityEngine.UI
 
     public class ScrollRect : UIBehaviour
     {
-        public RectTransform content { get; set; }
+        private RectTransform _content;
+
+        // A placeholder scroll view hands out a placeholder child as its content.
+        public RectTransform content
+        {
+            get => _content == null && gameObject.placeholder ? _content = (RectTransform)transform.Find("Viewport/Content") : _content;
+            set => _content = value;
+        }
         public Vector2 normalizedPosition { get; set; }
 
         public virtual void StopMovement()

@@ -52,6 +52,7 @@ namespace ClientProtocol
         public List<UserSynthesisStore> userSynthesisStore;
         public List<UserVisitor> userVisitors;
         public List<UserVisitor> userCaravanseraiVisitors;
+        public List<UserVillager> userVillagers;
         public MysteriousCaravanserai mysteriousCaravanserai;
         public UserMainTasks mainTask;
         public UserActiveTasksSingnIn activeTasksSingnIn;

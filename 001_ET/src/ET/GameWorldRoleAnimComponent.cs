@@ -7,8 +7,8 @@ namespace ET
     {
         public override void Awake(GameWorldRoleAnimComponent self)
         {
-            // The armature sits somewhere under the role object (visitors get theirs under role/Anim).
-            self.armature = self.GetParent<Player>().GameObject.GetComponentInChildren<UnityArmatureComponent>();
+            // The armature sits under role/Anim (visitors get theirs put there), which is what hides off screen.
+            self.armature = self.GetParent<Player>().GameObject.transform.Find("role/Anim").gameObject.GetComponentInChildren<UnityArmatureComponent>(true);
         }
     }
 

@@ -246,6 +246,7 @@ namespace ET
             bool isCarry = false;
             if (offsetLength > 0)
             {
+                newValue = newValue.PadLeft(offsetLength + 1, '0');
                 if (newValue[newValue.Length - offsetLength] >= '5')
                     isCarry = true;
                 newValue = newValue.Substring(0, newValue.Length - offsetLength);

@@ -226,6 +226,7 @@ namespace ET
                 stageImg.fillAmount = (float)baseTask.stage / baseUnlock.unlockNeed;
 
                 var userTask = SingleInstance<Cache>.Instance.userInfoCache.userInfo.listSynthesisTasks.Find(t => t.taskType == SynthesisTaskType.建筑 && t.lBaseId == baseTask.lId);
+                this.taskId = userTask.taskId;
                 // Building tasks pass their silver cost and experience; villager and wish tasks
                 // pass -1 silver so no silver cost row is drawn.
                 UpdateTaskInfo(userTask.taskId, baseTask.taskNeed, baseTask.needSilver, baseTask.addExperience, baseTask.rewards, "0");

@@ -110,6 +110,7 @@ namespace ET
                         var resultMessage = message.Get<OperationBuildingManageAddSaleCountResult>();
                         curUserBuilding.curSaleCount = resultMessage.curBuildingSaleCount;
                         SingleInstance<Cache>.Instance.userInfoCache.userInfo.nSeashellCurrency = resultMessage.curUserSeashell;
+                        UIStatusbarCompent.Instance.UpdateUserInfoUI();
                         SetDate(curBaseBuilding.lId);
                         PromotBox.Show("购买成功", 1.5f);
                         // Refreshes the matching building on the world map so its upgrade tip

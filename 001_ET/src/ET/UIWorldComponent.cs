@@ -798,11 +798,29 @@ namespace ET
         /// </summary>
         public void UpdateVillaget()
         {
+            foreach (UserVillager item in SingleInstance<Cache>.Instance.userInfoCache.userInfo.userVillagers)
+            {
+                if (!listCurVillager.Contains(item.villagetId))
+                {
+                    CreatorVillager(item.villagetId, item.villagerBaseId);
+                }
+            }
         }
 
 
         private void CreatorVillager(long userVillagetId, long villagerBaseId)
         {
+            // No villager prefab is named anywhere; the visitor role has the parts the villager components find.
+            GameWorld.CreatePlayer(BundleType.gameWorldRole_Visitor, (gameObject) => {
+                gameObject.transform.SetParent(playerParent, false);
+                gameObject.name = "Villager";
+                gameObject.transform.localPosition = VillageInitPos;
+                Player villager = AddChild<Player, GameObject>(gameObject);
+                villager.Id = userVillagetId;
+                villager.AddComponent<GameWorldVillagerComponent, BaseVillager>(SingleInstance<Cache>.Instance.baseData.ListBaseVillager.Find(t => t.lId == villagerBaseId));
+                PlayerComponent.Instance.Add(villager);
+                listCurVillager.Add(userVillagetId);
+            });
         }
 
         public void SendVisitorUpdateRequest()

@@ -119,6 +119,12 @@ namespace ET
             // Lock state is applied from whether the player has an unlock record for this
             // building.
             BuildingUnlockSet(userBuilder != null);
+            // The worker animations Update plays, gathered as building 4 does.
+            this.childAnimList = new System.Collections.Generic.List<UnityArmatureComponent>();
+            for (int i = 0; i < buildingImg.childCount; i++)
+            {
+                childAnimList.Add(buildingImg.GetChild(i).GetChild(0).GetComponent<UnityArmatureComponent>());
+            }
             this.fabricateTime = buildingImg.transform.Find("fabricateTime");
             this.fabricateTimeValue = fabricateTime.Find("value").GetComponent<Image>();
             this.OperationBtn = buildingImg.GetComponent<Button>();

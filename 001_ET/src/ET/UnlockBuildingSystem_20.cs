@@ -58,6 +58,15 @@ namespace ET
         }
     }
 
+    [ObjectSystem]
+    public class UnlockBuildingUpdate_03 : UpdateSystem<UnlockBuildingComponent_03>
+    {
+        public override void Update(UnlockBuildingComponent_03 self)
+        {
+            self.Update();
+        }
+    }
+
 
     [ObjectSystem]
     public class UnlockBuildingAwake_04 : AwakeSystem<UnlockBuildingComponent_04, Action<BaseUnlockBuilding>>
@@ -107,6 +116,15 @@ namespace ET
         }
     }
 
+    [ObjectSystem]
+    public class UnlockBuildingUpdate_07 : UpdateSystem<UnlockBuildingComponent_07>
+    {
+        public override void Update(UnlockBuildingComponent_07 self)
+        {
+            self.Update();
+        }
+    }
+
 
     [ObjectSystem]
     public class UnlockBuildingAwake_08 : AwakeSystem<UnlockBuildingComponent_08, Action<BaseUnlockBuilding>>
@@ -114,6 +132,15 @@ namespace ET
         public override void Awake(UnlockBuildingComponent_08 self, Action<BaseUnlockBuilding> callback)
         {
             self.Awake(callback);
+        }
+    }
+
+    [ObjectSystem]
+    public class UnlockBuildingUpdate_08 : UpdateSystem<UnlockBuildingComponent_08>
+    {
+        public override void Update(UnlockBuildingComponent_08 self)
+        {
+            self.Update();
         }
     }
 
@@ -182,6 +209,15 @@ namespace ET
         public override void Awake(UnlockBuildingComponent_13 self, Action<BaseUnlockBuilding> callback)
         {
             self.Awake(callback);
+        }
+    }
+
+    [ObjectSystem]
+    public class UnlockBuildingUpdate_13 : UpdateSystem<UnlockBuildingComponent_13>
+    {
+        public override void Update(UnlockBuildingComponent_13 self)
+        {
+            self.Update();
         }
     }
 }

@@ -5,16 +5,16 @@ using System.IO;
 namespace ET
 {
 	/// <summary>
-	/// The hot update: compares the file server's Version.txt with the local one and fetches the files that differ.
+	/// The hot update: compares the file server's Version.txt with the one shipped in the streaming assets (a copy
+	/// already in the hotfix folder is hashed instead, see BundleHelper.GetBundleMD5) and fetches the files that differ.
 	/// </summary>
 	public class BundleDownloader
 	{
 		private readonly List<FileVersionInfo> files = new List<FileVersionInfo>();
-		private string remoteVersion;
 		private long totalSize;
 
 		/// <summary>
-		/// 0..100 over the listed files; 100 once they and Version.txt are written.
+		/// 0..100 over the listed files; 100 once they are all written.
 		/// </summary>
 		public int Progress;
 
@@ -25,9 +25,8 @@ namespace ET
 		/// </summary>
 		public async ETTask<long> StartAsync()
 		{
-			this.remoteVersion = await Fetch("Version.txt", null);
-			VersionConfig remote = JsonHelper.FromJson<VersionConfig>(this.remoteVersion);
-			string localPath = Path.Combine(PathHelper.AppHotfixResPath, "Version.txt");
+			VersionConfig remote = JsonHelper.FromJson<VersionConfig>(await Fetch("Version.txt", null));
+			string localPath = Path.Combine(UnityEngine.Application.streamingAssetsPath, "Version.txt");
 			VersionConfig local = File.Exists(localPath) ? JsonHelper.FromJson<VersionConfig>(File.ReadAllText(localPath)) : new VersionConfig();
 			foreach (FileVersionInfo info in remote.FileInfoDict.Values)
 			{
@@ -51,7 +50,6 @@ namespace ET
 				done += info.Size;
 				this.Progress = (int)Math.Min(99, done * 100 / this.totalSize);
 			}
-			File.WriteAllText(Path.Combine(PathHelper.AppHotfixResPath, "Version.txt"), this.remoteVersion);
 			this.downRequest = null;
 			this.Progress = 100;
 		}
