@@ -251,15 +251,15 @@ namespace ET.Tests
         [Fact]
         public void UpgradeCostsFollowTheRowsByLevelUpToTheMaxLevel()
         {
-            // The pig pen costs twice the rows (needMoreTimes 2).
+            // The beehive costs twice the rows (needMoreTimes 2).
             string account = Start(u =>
             {
                 u.nSilverCurrency = "100000";
                 u.attractVisitorsBaseNum = 0;
-                u.userBuilderUnlocks.Add(Built(4));
-                u.userUnlockBuildingSellGoods.Add(4);
+                u.userBuilderUnlocks.Add(Built(6));
+                u.userUnlockBuildingSellGoods.Add(10);
             });
-            Press(Plot(4));
+            Press(Plot(6));
             // Profit stops at its goods' level cap (3), which the server keeps to.
             TextIs(Shop + "date/profit/upBtn/value", "100");
             Press(Shop + "date/profit/upBtn");
@@ -269,7 +269,7 @@ namespace ET.Tests
             Assert.Equal("800", Text(Shop + "date/profit/upBtn/value"));
             Press(Shop + "date/profit/upBtn");
             Shows("已达最大等级");
-            Assert.Equal(3, User(account).userBuilderUnlocks.Find(t => t.lId == 4).profitLevel);
+            Assert.Equal(3, User(account).userBuilderUnlocks.Find(t => t.lId == 6).profitLevel);
             Run(2);
 
             foreach (string cost in new[] { "80", "240", "600", "1.60K" })
@@ -426,7 +426,7 @@ namespace ET.Tests
                 UserBuilderUnlock rice = Built(2);
                 rice.curSaleCount = 2;
                 u.userBuilderUnlocks.Add(rice);
-                u.userBuilderUnlocks.Add(Built(4));
+                u.userBuilderUnlocks.Add(Built(6));
                 u.userBuilderUnlocks.Add(Built(14));
             });
             // The guided first slot is free.
@@ -450,24 +450,27 @@ namespace ET.Tests
             Assert.False(rice.transform.Find("buyBtn").gameObject.activeSelf);
             Assert.Equal(4, User(account).userBuilderUnlocks.Find(t => t.lId == 2).curSaleCount);
 
-            // The pig pen's 5: only the server finds the diamonds short.
+            // The beehive's 5: only the server finds the diamonds short.
             lock (Server.Gate)
             {
                 User(account).nSeashellCurrency = 4;
             }
-            Press(Row(Slots, "为猪圈增加一个售货位置").transform.Find("buyBtn").gameObject);
+            Press(Row(Slots, "为蜂巢增加一个售货位置").transform.Find("buyBtn").gameObject);
             Shows("钻石不足");
-            Assert.Equal(1, User(account).userBuilderUnlocks.Find(t => t.lId == 4).curSaleCount);
+            Assert.Equal(1, User(account).userBuilderUnlocks.Find(t => t.lId == 6).curSaleCount);
         }
 
         [Fact]
         public void BuildingListGoesToTheBuildingsPanel()
         {
-            Start(u => u.buildingRating = 3);
+            Start(u => { u.buildingRating = 3; u.userBuilderUnlocks.Add(Built(2)); });
             Press(Layer + "UIMain/ButtonsList/bottomBtnList/buidlingBtn");
             string list = Layer + "UIBuildingStats/view/buidling/mask/content";
             RunUntil(() => GameObject.Find(list)?.transform.childCount == 20);
-            Assert.Equal("水稻田", Find(list).transform.GetChild(0).Find("name").GetComponent<UnityEngine.UI.Text>().text);
+            Transform rice = Find(list).transform.GetChild(0);
+            Assert.Equal("水稻田", rice.Find("name").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.True(rice.Find("sellData").gameObject.activeSelf);
+            Assert.Equal("利润:10", rice.Find("sellData/prize").GetComponent<UnityEngine.UI.Text>().text);
             GameObject pond = Row(list, "池塘");
             Assert.Equal("建筑总评分16", pond.transform.Find("detail/unfinish/lastBuilding/bg/Text").GetComponent<UnityEngine.UI.Text>().text);
             Assert.True(pond.transform.Find("cantUnlock").gameObject.activeSelf);

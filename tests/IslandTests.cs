@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using ClientProtocol;
 using UnityEngine;
@@ -156,6 +157,31 @@ namespace ET.Tests
             Assert.Equal("10", Silver(account));
             RunUntil(() => PlayerComponent.Instance.Get(first) == null, 30);
             RunUntil(() => Held(account).userVisitors.Count == 1 && Held(account).userVisitors[0].lId != first);
+        }
+
+        [Fact]
+        public void VisitorsGoOnlyToTheDatasShopsAndEachShopMakesGoodsAndServesThem()
+        {
+            // A shop's component must produce, or its visitors wait and leave; the pig pen and the
+            // mill (unlocked, no shops) get no visitors.
+            long[] shops = null;
+            Start(u =>
+            {
+                shops = Server.Data.Buildings.FindAll(b => b.isHaveSynthesis).ConvertAll(b => b.lId).ToArray();
+                u.userVillagers.Clear();
+                u.attractVisitorsBaseNum = 20;
+                u.userBuilderUnlocks.AddRange(shops.Select(id => Shop(id, 1, 100)));
+                u.userBuilderUnlocks.Add(Shop(4));
+                u.userBuilderUnlocks.Add(Shop(5));
+            });
+            RunUntil(() => Me.userVisitors.Count == 20);
+            Assert.All(Me.userVisitors, v => Assert.Subset(shops.ToHashSet(), v.targetBuilding.ToHashSet()));
+            HashSet<long> served = new HashSet<long>();
+            RunUntil(() =>
+            {
+                served.UnionWith(shops.Where(id => UIWorldComponent.Instance.listUnlockBuilding.Find(t => t.lBaseUnlockBuildId == id).isOperationBuy.Count > 0));
+                return served.Count == shops.Length;
+            }, 60);
         }
 
         [Fact]

@@ -304,4 +304,12 @@ namespace ET
         
         
     }
+
+    public class UIBuildingStatsItemComponentUpdateSystem : UpdateSystem<UIBuildingStatsItemComponent>
+    {
+        public override void Update(UIBuildingStatsItemComponent self)
+        {
+            self.Update();
+        }
+    }
 }
