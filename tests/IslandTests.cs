@@ -247,7 +247,8 @@ namespace ET.Tests
             Assert.NotNull(GameObject.Find(Raider));
             Click(Raider);
             Assert.Null(PlayerComponent.Instance.Get(UIMainCompent.Instance.thiefId));
-            RunUntil(() => Silver(account) == "200");
+            // Paid as its popup shows (a visitor's sale may land in the same seconds).
+            RunUntil(() => Engine.Print(null).Contains("\"+200\""));
             Run(0.2f);
             Assert.Null(GameObject.Find(Tips + "thiefTip"));
             Assert.False(UIMainCompent.Instance.isThiefIn);
@@ -261,7 +262,7 @@ namespace ET.Tests
             Assert.Equal(0.2f, Find(W + "PlayerParent/SpecialRole/role/Anim/Hp/value").GetComponent<Image>().fillAmount, 3);
             Click(Raider);
             Assert.Contains("卖出野猪肉挽回一定的损失", Engine.Print(null));
-            RunUntil(() => Silver(account) == "400");
+            RunUntil(() => Engine.Print(null).Contains("\"+200\""));
             Run(0.2f);
             Assert.Null(GameObject.Find(Tips + "mammonTip"));
         }

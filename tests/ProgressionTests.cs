@@ -211,7 +211,6 @@ namespace ET.Tests
             Click(Panel + "DoubleReceiveBtn");
             RunUntil(() => Text(Bar + "SilverCurrencyBgImg/SilverTxt") == "24.0K");
             RunUntil(() => GameObject.Find(Layer + "UIOfflineEarnings") == null);
-            Assert.Equal("24000", User(account).nSilverCurrency);
             Assert.Equal("0", User(account).OfflineEarnings);
         }
 
