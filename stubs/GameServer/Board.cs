@@ -108,6 +108,18 @@ namespace GameServer
         }
 
         /// <summary>
+        /// Takes the silver (a decimal string), refusing when there is less than cost.
+        /// </summary>
+        static void PaySilver(UserInfo u, string cost)
+        {
+            if (LargeNumberHelper.CompareStringLarge(u.nSilverCurrency, cost) == cost)
+            {
+                throw new Refuse("银币不足");
+            }
+            u.nSilverCurrency = LargeNumberHelper.StringIntSub(u.nSilverCurrency, cost);
+        }
+
+        /// <summary>
         /// Every item seen on the board is discovered for the collection.
         /// </summary>
         static void Discover(UserInfo u)
@@ -427,13 +439,9 @@ namespace GameServer
                 {
                     throw new Refuse("村庄等级不足");
                 }
-                if (LargeNumberHelper.CompareStringLarge(u.nSilverCurrency, row.needSilver.ToString()) == row.needSilver.ToString())
-                {
-                    throw new Refuse("银币不足");
-                }
+                PaySilver(u, row.needSilver.ToString());
                 silver = row.needSilver;
                 exp = row.addExperience;
-                u.nSilverCurrency = LargeNumberHelper.StringIntSub(u.nSilverCurrency, silver.ToString());
                 UserCurUnlockBuilder stage = u.userCurUnlockBuilder.Find(t => t.lId == row.buidlingId);
                 stage.curStage += row.addStage;
                 BaseBuildingSynthesisTask nextRow = Data.BuildingTasks.Find(t => t.buidlingId == row.buidlingId && t.stage == stage.curStage);

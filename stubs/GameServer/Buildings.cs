@@ -27,14 +27,6 @@ namespace GameServer
             On(GameCmd.Cmd_BuildingManageAddSaleCount, AddSaleCount);
         }
 
-        /// <summary>
-        /// True when silver (a decimal string) is less than cost.
-        /// </summary>
-        static bool Short(string silver, string cost)
-        {
-            return LargeNumberHelper.CompareStringLarge(silver, cost) == cost;
-        }
-
         UserBuilderUnlock OwnBuilding(UserInfo u, long id)
         {
             return u.userBuilderUnlocks.Find(t => t.lId == id) ?? throw new Refuse("建筑未解锁");
@@ -57,11 +49,7 @@ namespace GameServer
             {
                 throw new Refuse("建筑评分不足");
             }
-            if (Short(u.nSilverCurrency, b.needSilver))
-            {
-                throw new Refuse("银币不足");
-            }
-            u.nSilverCurrency = LargeNumberHelper.StringIntSub(u.nSilverCurrency, b.needSilver);
+            PaySilver(u, b.needSilver);
             // The rice field comes with its shelf (3), the beehive with the brewery (7).
             foreach (long unlock in id == 2 ? new long[] { 2, 3 } : id == 6 ? new long[] { 6, 7 } : new[] { id })
             {
@@ -113,11 +101,7 @@ namespace GameServer
                 throw new Refuse("已达最大等级");
             }
             string cost = LargeNumberHelper.StringPositiveMultiplication(need.ToString(), b.needMoreTimes.ToString());
-            if (Short(u.nSilverCurrency, cost))
-            {
-                throw new Refuse("银币不足");
-            }
-            u.nSilverCurrency = LargeNumberHelper.StringIntSub(u.nSilverCurrency, cost);
+            PaySilver(u, cost);
             u.buildingRating++;
             if (!b.isHaveSynthesis)
             {
@@ -282,11 +266,7 @@ namespace GameServer
                 throw new Refuse("已达最大购买次数");
             }
             int cost = u.guideStep <= 1010 ? 0 : b.addSaleCountNeed[ub.curSaleCount - 1];
-            if (u.nSeashellCurrency < cost)
-            {
-                throw new Refuse("钻石不足");
-            }
-            u.nSeashellCurrency -= cost;
+            Pay(u, cost);
             ub.curSaleCount++;
             c.Push(GameCmd.Cmd_MinSilverInfo, u.eachMinSilver = MinSilver(c.Player));
             return new OperationBuildingManageAddSaleCountResult { curBuildingSaleCount = ub.curSaleCount, curUserSeashell = u.nSeashellCurrency };

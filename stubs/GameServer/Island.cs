@@ -82,11 +82,7 @@ namespace GameServer
             switch (a.type)
             {
                 case ConsumptionType.钻石:
-                    if (u.nSeashellCurrency < a.nCount)
-                    {
-                        throw new Refuse("钻石不足");
-                    }
-                    u.nSeashellCurrency -= a.nCount;
+                    Pay(u, a.nCount);
                     break;
                 case ConsumptionType.自动攻击次数:
                     if (u.guardAttackTimes < a.nCount)
@@ -156,7 +152,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Every half second, for the players in the game: a caravan arrives every
+        /// Every half second, for the players in the game: a player still connected is stamped as seen
+        /// (lLaseLineTmmeStamp), so the time away is known when it comes back; a caravan arrives every
         /// MysteriousCaravanseraiMin..MaxIntervalTime and stays ResidenceTime; an announcement comes
         /// 5 s after each entry and every 10 minutes. A caravan push waits while a caravan request
         /// of the client is unanswered or any request is still unread.
@@ -171,6 +168,10 @@ namespace GameServer
                     long now = TimeFunc.GetTimeStamp();
                     foreach (Player p in Players.Values.Where(x => x.Game != null))
                     {
+                        if (p.Game.Stream.CanRead)
+                        {
+                            p.User.lLaseLineTmmeStamp = now;
+                        }
                         if (p.Announced != p.Game)
                         {
                             p.Announced = p.Game;

@@ -2,7 +2,6 @@
 // earnings, the tutorial step and the GM commands.
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using ClientProtocol;
 using ET;
 using Protocol;
@@ -16,12 +15,6 @@ namespace GameServer
         /// </summary>
         public const int MaxStamina = 100;
         public const long StaminaTime = 120000;
-
-        /// <summary>
-        /// Once a second, each player still connected is stamped as seen (lLaseLineTmmeStamp), so
-        /// the time away is known when the player comes back.
-        /// </summary>
-        Timer seen;
 
         partial void RegisterProgression()
         {
@@ -40,19 +33,6 @@ namespace GameServer
                 return null;
             });
             On(GameCmd.Cmd_AdminSet, AdminSet);
-            seen = new Timer(_ =>
-            {
-                lock (Gate)
-                {
-                    foreach (Player p in Players.Values)
-                    {
-                        if (p.Game != null && p.Game.Stream.CanRead)
-                        {
-                            p.User.lLaseLineTmmeStamp = TimeFunc.GetTimeStamp();
-                        }
-                    }
-                }
-            }, null, 1000, 1000);
         }
 
         /// <summary>
