@@ -112,9 +112,9 @@ namespace ET
 			this.ticked.Remove(entity);
 			foreach (ISystemType system in this.Systems(entity.GetType()))
 			{
-				if (system is IDestroySystem)
+				if (system is IDestroySystem destroy)
 				{
-					Run(system, entity);
+					destroy.Run(entity);
 				}
 			}
 		}
@@ -124,27 +124,27 @@ namespace ET
 		/// </summary>
 		public void Update()
 		{
-			this.Tick(typeof(IUpdateSystem));
+			this.Tick<IUpdateSystem>((system, entity) => system.Run(entity));
 		}
 
 		public void LateUpdate()
 		{
-			this.Tick(typeof(ILateUpdateSystem));
+			this.Tick<ILateUpdateSystem>((system, entity) => system.Run(entity));
 		}
 
-		private void Tick(Type systemType)
+		private void Tick<S>(Action<S, Entity> run) where S: class
 		{
 			foreach (Entity entity in this.ticked.ToArray())
 			{
 				foreach (ISystemType system in this.Systems(entity.GetType()))
 				{
-					if (system.SystemType() != systemType || entity.IsDisposed)
+					if (!(system is S tick) || entity.IsDisposed)
 					{
 						continue;
 					}
 					try
 					{
-						Run(system, entity);
+						run(tick, entity);
 					}
 					catch (Exception e)
 					{
