@@ -14,8 +14,6 @@ namespace ET.Tests
     /// </summary>
     public class BoardTests
     {
-        private const string Layer = "/Global/UI/UILayer/";
-        private const string Bar = Layer + "UIStatusBar/StatusBar/BgImg/";
         private const string Board = Layer + "UISynthesis/view/";
         private const string Detail = Board + "mainPanel/detail/";
         private const string Orders = Board + "bgScroll/view/bg/taskPanel/UISynthesisTaskItem";
@@ -38,11 +36,6 @@ namespace ET.Tests
         private static int Count(string path)
         {
             return GameObject.Find(path)?.transform.childCount ?? 0;
-        }
-
-        private static UserInfo User(string account)
-        {
-            return Server.Accounts[account].User;
         }
 
         private static long At(string account, int lattice)

@@ -12,8 +12,6 @@ namespace ET.Tests
     /// </summary>
     public class BuildingTests
     {
-        private const string Layer = "/Global/UI/UILayer/";
-        private const string Bar = Layer + "UIStatusBar/StatusBar/BgImg/";
         private const string Panel = Layer + "UIOperationBuilding/Bg/";
         private const string Lock = Panel + "lockContent/";
         private const string Shop = Panel + "ContentBg/bg/";
@@ -25,11 +23,6 @@ namespace ET.Tests
         private static string Plot(long id)
         {
             return Layer + "UIWorld/Viewport/Content/World/building/Place_" + id.ToString("00") + "/UnlockBuilding/buildingCanvas/Button";
-        }
-
-        private static UserInfo User(string account)
-        {
-            return Server.Accounts[account].User;
         }
 
         /// <summary>

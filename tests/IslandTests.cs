@@ -14,8 +14,8 @@ namespace ET.Tests
     /// </summary>
     public class IslandTests
     {
-        private const string W = "/Global/UI/UILayer/UIWorld/Viewport/Content/World/";
-        private const string M = "/Global/UI/UILayer/UIMain/";
+        private const string W = Layer + "UIWorld/Viewport/Content/World/";
+        private const string M = Layer + "UIMain/";
         private const string Buttons = M + "ButtonsList/";
         private const string Tips = Buttons + "specialTip/";
         private const string Raider = W + "PlayerParent/SpecialRole/Btn";
@@ -33,19 +33,11 @@ namespace ET.Tests
             return W + $"building/Place_{id:00}/UnlockBuilding/buildingCanvas/Button";
         }
 
-        private static UserInfo Held(string account)
-        {
-            lock (Server.Gate)
-            {
-                return Server.Accounts[account].User;
-            }
-        }
-
         private static string Silver(string account)
         {
             lock (Server.Gate)
             {
-                return Server.Accounts[account].User.nSilverCurrency;
+                return User(account).nSilverCurrency;
             }
         }
 
@@ -105,7 +97,7 @@ namespace ET.Tests
                 u.userBuilderUnlocks.Add(new UserBuilderUnlock { lId = 22 });
             });
             Click(Plot(2));
-            const string lockTitle = "/Global/UI/UILayer/UIOperationBuilding/Bg/lockContent/title/Text";
+            const string lockTitle = Layer + "UIOperationBuilding/Bg/lockContent/title/Text";
             RunUntil(() => GameObject.Find(lockTitle) != null);
             Assert.Equal("水稻田", Text(lockTitle));
             Click(Plot(14));
@@ -114,7 +106,7 @@ namespace ET.Tests
             RunUntil(() => UI("UIShootingRange") != null);
             Click(Plot(1));
             RunUntil(() => Silver(account) == "100");
-            RunUntil(() => Text("/Global/UI/UILayer/UIStatusBar/StatusBar/BgImg/SilverCurrencyBgImg/SilverTxt") == "100");
+            RunUntil(() => Text(Bar + "SilverCurrencyBgImg/SilverTxt") == "100");
         }
 
         [Fact]
@@ -134,9 +126,9 @@ namespace ET.Tests
             Run(0.4f);
             Assert.Equal(made + 2, shop.curCount);
             Click(Plot(2));
-            RunUntil(() => GameObject.Find("/Global/UI/UILayer/UIOperationBuilding/Bg/ContentBg") != null);
+            RunUntil(() => GameObject.Find(Layer + "UIOperationBuilding/Bg/ContentBg") != null);
             Run(5);
-            Assert.Equal(shop.curCount.ToString(), Text("/Global/UI/UILayer/UIOperationBuilding/Bg/ContentBg/bg/detail/detailValue/value/curCount/value"));
+            Assert.Equal(shop.curCount.ToString(), Text(Layer + "UIOperationBuilding/Bg/ContentBg/bg/detail/detailValue/value/curCount/value"));
         }
 
         [Fact]
@@ -156,7 +148,7 @@ namespace ET.Tests
             RunUntil(() => Silver(account) != "0", 30);
             Assert.Equal("10", Silver(account));
             RunUntil(() => PlayerComponent.Instance.Get(first) == null, 30);
-            RunUntil(() => Held(account).userVisitors.Count == 1 && Held(account).userVisitors[0].lId != first);
+            RunUntil(() => User(account).userVisitors.Count == 1 && User(account).userVisitors[0].lId != first);
         }
 
         [Fact]
@@ -199,15 +191,15 @@ namespace ET.Tests
             RunUntil(() => UI("UIRating") != null);
             Run(1);
             int count = UIMainCompent.Instance.userRatings.Count;
-            Transform list = Find("/Global/UI/UILayer/UIRating/view/ratingList/mask/content").transform;
+            Transform list = Find(Layer + "UIRating/view/ratingList/mask/content").transform;
             Transform oldest = list.GetChild(list.childCount - 1);
             Assert.Equal("物美价廉", oldest.Find("ratingValue").GetComponent<Text>().text);
             Assert.True(oldest.Find("goodOrBad/good").gameObject.activeSelf);
-            Assert.Equal($"最近{count}位村民中有{count}位给出了好评", Text("/Global/UI/UILayer/UIRating/view/bg/curCount"));
-            Assert.Equal("村庄收益加成：  +0%", Text("/Global/UI/UILayer/UIRating/view/bg/Buffer"));
+            Assert.Equal($"最近{count}位村民中有{count}位给出了好评", Text(Layer + "UIRating/view/bg/curCount"));
+            Assert.Equal("村庄收益加成：  +0%", Text(Layer + "UIRating/view/bg/Buffer"));
             Assert.True(Engine.Click(oldest.gameObject));
             RunUntil(() => UI("UIShieldInput")?.GameObject.activeSelf == true);
-            RunUntil(() => GameObject.Find("/Global/UI/UILayer/UIOperationBuilding/Bg/ContentBg") != null);
+            RunUntil(() => GameObject.Find(Layer + "UIOperationBuilding/Bg/ContentBg") != null);
             Assert.False(UI("UIShieldInput").GameObject.activeSelf);
         }
 
@@ -278,10 +270,10 @@ namespace ET.Tests
                 u.guardAttackTimes = 10;
             });
             Run(350);
-            Assert.Equal(10, Held(account).guardAttackTimes);
+            Assert.Equal(10, User(account).guardAttackTimes);
             RunUntil(() => UIMainCompent.Instance.isMammonIn, 30);
             RunUntil(() => !UIMainCompent.Instance.isMammonIn, 30);
-            RunUntil(() => Held(account).guardAttackTimes == 5 && Me.guardAttackTimes == 5);
+            RunUntil(() => User(account).guardAttackTimes == 5 && Me.guardAttackTimes == 5);
             RunUntil(() => Silver(account) == "200");
         }
 
@@ -307,8 +299,8 @@ namespace ET.Tests
             RunUntil(() => Me.userCaravanseraiVisitors.Count == 5);
             Assert.All(Me.userCaravanseraiVisitors, v => Assert.NotNull(PlayerComponent.Instance.Get(v.lId)));
             Assert.Null(GameObject.Find(Tips + "caravanseraiTip"));
-            Assert.True(Held(account).mysteriousCaravanserai.receiveTime >= Held(account).mysteriousCaravanserai.createTime);
-            Assert.Equal(5, Held(account).userCaravanseraiVisitors.Count);
+            Assert.True(User(account).mysteriousCaravanserai.receiveTime >= User(account).mysteriousCaravanserai.createTime);
+            Assert.Equal(5, User(account).userCaravanseraiVisitors.Count);
         }
 
         [Fact]
@@ -326,15 +318,15 @@ namespace ET.Tests
             string bonus = UIMainCompent.Instance.hastenAddSilverCount;
             Assert.InRange(int.Parse(bonus), 1000, 1020);
             Assert.Equal(LargeNumberHelper.LargeNumberTransformed(bonus), Text(M + "hastenEnd/bg/hastenEndAdd/value"));
-            RunUntil(() => Held(account).worldHastenSaveTime > TimeFunc.GetTimeStamp() + 1700000);
+            RunUntil(() => User(account).worldHastenSaveTime > TimeFunc.GetTimeStamp() + 1700000);
             Click(M + "hastenEnd/bg/receiveBtn");
             RunUntil(() => Silver(account) == bonus);
 
             Click(Buttons + "bottomBtnList/HastenBtn");
             Assert.NotNull(GameObject.Find(M + "buyHastenTime"));
             Click(M + "buyHastenTime/bg/buyBtn");
-            RunUntil(() => Held(account).worldHastenSaveTime <= TimeFunc.GetTimeStamp());
-            Assert.Equal(10, Held(account).nSeashellCurrency);
+            RunUntil(() => User(account).worldHastenSaveTime <= TimeFunc.GetTimeStamp());
+            Assert.Equal(10, User(account).nSeashellCurrency);
             Run(0.1f);
             Assert.Equal(Cache.Instance.baseData.Constant.MaxHastenTime, UIMainCompent.Instance.hastenTime);
         }

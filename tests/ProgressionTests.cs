@@ -12,17 +12,10 @@ namespace ET.Tests
     /// </summary>
     public class ProgressionTests
     {
-        private const string Layer = "/Global/UI/UILayer/";
-        private const string Bar = Layer + "UIStatusBar/StatusBar/BgImg/";
         private const string Buttons = Layer + "UIMain/ButtonsList/";
         private const string Refill = Layer + "UIAddCurrency/addStamina/";
         private const string Guide = Layer + "UIGuide/";
         private const long Day = 24 * 3600 * 1000;
-
-        private static UserInfo User(string account)
-        {
-            return Server.Accounts[account].User;
-        }
 
         private static void Shows(string text)
         {

@@ -9,15 +9,8 @@ namespace ET.Tests
 {
     public class ScreensTests
     {
-        private const string Layer = "/Global/UI/UILayer/";
-        private const string Bar = Layer + "UIStatusBar/StatusBar/BgImg/";
         private const string Hub = Layer + "UIMain/ButtonsList/";
         private const string World = Layer + "UIWorld/Viewport/Content/World/";
-
-        private static UserInfo ServerUser(string account)
-        {
-            return Server.Accounts[account].User;
-        }
 
         private static void Open(string button, string screen)
         {
@@ -58,8 +51,8 @@ namespace ET.Tests
             Click(Layer + "UIUserLevelInfo/view/upGradeBtn");
             RunUntil(() => Text(Bar + "LevelAndExperience/LevelBg/value") == "2");
             Assert.Equal("5/50", Text(Bar + "LevelAndExperience/ExpTxt"));
-            Assert.Equal(2, ServerUser(account).userLevel);
-            Assert.Contains(ServerUser(account).listShelvesItem, t => t.lId == 211);
+            Assert.Equal(2, User(account).userLevel);
+            Assert.Contains(User(account).listShelvesItem, t => t.lId == 211);
         }
 
         [Fact]
@@ -74,8 +67,8 @@ namespace ET.Tests
             Click(Layer + "UIUserLevelInfo/view/upGradeBtn");
             Shows("经验不足,无法升级");
             Assert.Equal("1", Text(Bar + "LevelAndExperience/LevelBg/value"));
-            Assert.Equal(1, ServerUser(account).userLevel);
-            Assert.DoesNotContain(ServerUser(account).listShelvesItem, t => t.lId == 211);
+            Assert.Equal(1, User(account).userLevel);
+            Assert.DoesNotContain(User(account).listShelvesItem, t => t.lId == 211);
         }
 
         [Fact]
@@ -91,7 +84,7 @@ namespace ET.Tests
 
             Click(Mail + "Bottom/OnekeyTakeBtn");
             RunUntil(() => Text(Bar + "SeashellCurrencyBgImg/SeashellTxt") == "30");
-            Assert.Equal(30, ServerUser(account).nSeashellCurrency);
+            Assert.Equal(30, User(account).nSeashellCurrency);
             Assert.NotNull(GameObject.Find(Mail + "ScrollView/Viewport/Content/UIEmaiItem/take"));
 
             Click(Mail + "Bottom/OnekeyDelBtn");
@@ -111,8 +104,8 @@ namespace ET.Tests
             Assert.Equal("6/5", Text(Item + "progress"));
             Click(Item + "finishBtn");
             RunUntil(() => GameObject.Find(Item + "finishBtn") == null && GameObject.Find(Item + "name") != null);
-            Assert.Equal(new List<int> { 1 }, ServerUser(account).userBulletinBoardTasks[0].receiveSort);
-            Assert.Contains(ServerUser(account).listShelvesItem, t => t.lId == 211);
+            Assert.Equal(new List<int> { 1 }, User(account).userBulletinBoardTasks[0].receiveSort);
+            Assert.Contains(User(account).listShelvesItem, t => t.lId == 211);
         }
 
         [Fact]
@@ -124,8 +117,8 @@ namespace ET.Tests
             Click(Item + "finishBtn");
             Shows("公告任务还没有完成");
             Assert.NotNull(GameObject.Find(Item + "finishBtn"));
-            Assert.Empty(ServerUser(account).userBulletinBoardTasks[0].receiveSort);
-            Assert.DoesNotContain(ServerUser(account).listShelvesItem, t => t.lId == 211);
+            Assert.Empty(User(account).userBulletinBoardTasks[0].receiveSort);
+            Assert.DoesNotContain(User(account).listShelvesItem, t => t.lId == 211);
         }
 
         [Fact]
@@ -162,7 +155,7 @@ namespace ET.Tests
             Assert.Equal("0", Text(Panel + "attackTimes"));
             Click(Panel + "buyBtn");
             RunUntil(() => Text(Panel + "attackTimes") == "5");
-            Assert.Equal(5, ServerUser(account).guardAttackTimes);
+            Assert.Equal(5, User(account).guardAttackTimes);
         }
     }
 }

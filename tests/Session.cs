@@ -16,6 +16,9 @@ namespace ET.Tests
     /// </summary>
     public static class Session
     {
+        public const string Layer = "/Global/UI/UILayer/";
+        public const string Bar = Layer + "UIStatusBar/StatusBar/BgImg/";
+
         public static GameServer.Server Server;
         private static int accounts;
 
@@ -91,6 +94,14 @@ namespace ET.Tests
             CodeLoader.Instance.Update = null;
             Defines.isLoding = false;
             MelravanGameHelper.lastShowAdTime = 0;
+        }
+
+        /// <summary>
+        /// The player's state on the stand-in server.
+        /// </summary>
+        public static ClientProtocol.UserInfo User(string account)
+        {
+            return Server.Accounts[account].User;
         }
 
         public static UI UI(string name)

@@ -5,7 +5,6 @@ namespace ET.Tests
 {
     public class StartTests
     {
-        private const string StatusBar = "/Global/UI/UILayer/UIStatusBar/StatusBar/BgImg/";
 
         [Fact]
         public void StartReachesMainWithTheServersSilver()
@@ -13,7 +12,7 @@ namespace ET.Tests
             Start(u => u.nSilverCurrency = "12345");
             Assert.NotNull(UI("UIWorld"));
             Assert.NotNull(UI("UIStatusBar"));
-            Assert.Equal(LargeNumberHelper.LargeNumberTransformed("12345"), Text(StatusBar + "SilverCurrencyBgImg/SilverTxt"));
+            Assert.Equal(LargeNumberHelper.LargeNumberTransformed("12345"), Text(Bar + "SilverCurrencyBgImg/SilverTxt"));
         }
 
         [Fact]
