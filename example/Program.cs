@@ -1,7 +1,7 @@
 // The host's part: plays Unity's role for ET.Init. It builds the scene objects the game finds
 // (/Global, /Global/UI with its layers), adds Init, runs the stand-in frame loop in real time and
 // reads typed commands from standard input:
-//   click PATH | drag PATH PATH | type PATH TEXT | print [PATH] | wait SECONDS | quit
+//   click PATH | drag PATH PATH | hold PATH SECONDS | type PATH TEXT | print [PATH] | wait SECONDS | quit
 // Options: --login HOST:PORT  --account NAME  --password WORD  --hotfix URL  --async
 using System;
 using System.Collections.Concurrent;
@@ -41,10 +41,16 @@ public static class Program
 
         Stopwatch clock = Stopwatch.StartNew();
         double resumeAt = 0;
+        GameObject held = null;
         while (true)
         {
             Engine.Step();
             Thread.Sleep(Math.Max(0, (int)(Time.time * 1000 - clock.ElapsedMilliseconds)));
+            if (held != null && clock.Elapsed.TotalSeconds >= resumeAt)
+            {
+                Engine.Hold(held, false);
+                held = null;
+            }
             if (clock.Elapsed.TotalSeconds < resumeAt || !lines.TryTake(out string command))
             {
                 continue;
@@ -68,13 +74,18 @@ public static class Program
                     Console.WriteLine(Engine.Click(GameObject.Find(words[1])) ? "clicked " + words[1] : "nothing to click at " + words[1]);
                     break;
                 case "type":
-                    GameObject.Find(words[1]).GetComponent<UnityEngine.UI.InputField>().text = words[2];
+                    Engine.Type(GameObject.Find(words[1]), words[2]);
+                    break;
+                case "hold":
+                    held = GameObject.Find(words[1]);
+                    Console.WriteLine(Engine.Hold(held, true) ? "holding " + words[1] : "nothing to hold at " + words[1]);
+                    resumeAt = clock.Elapsed.TotalSeconds + double.Parse(words[2]);
                     break;
                 case "drag":
                     Console.WriteLine(Engine.Drag(GameObject.Find(words[1]), GameObject.Find(words[2])) ? "dragged" : "nothing to drag");
                     break;
                 default:
-                    Console.WriteLine("commands: click PATH | drag PATH PATH | type PATH TEXT | print [PATH] | wait SECONDS | quit");
+                    Console.WriteLine("commands: click PATH | drag PATH PATH | hold PATH SECONDS | type PATH TEXT | print [PATH] | wait SECONDS | quit");
                     break;
             }
         }

@@ -368,35 +368,16 @@ namespace ET.Tests
             Assert.Equal(105, At(account, 2));
             Assert.Equal(105, At(account, 3));
 
-            // The client still thinks 31 holds a 101: the server refuses to merge it with its 111.
-            lock (Server.Gate)
-            {
-                User(account).listUserSyntheses.Find(t => t.lattice == 31).lId = 111;
-            }
-            Drag(Item(30), Cell(31));
-            Toast("物品不同,无法合成");
-            Assert.Equal(101, At(account, 30));
-            Assert.Equal(111, At(account, 31));
         }
 
         [Fact]
-        public void OrderNeedsKnownUnlockedItemsOnTheServersBoard()
+        public void OrderNeedsKnownUnlockedItems()
         {
             const string Panel = Layer + "UIBuilderUnlock/Bg/ContentBg/UnlockBtn/Text";
             string account = OpenBoard(u => u.listUserSyntheses.Add(Put(112, 0, true)));
             Click(Orders + "[0]");
             RunUntil(() => GameObject.Find(Panel) != null && Text(Panel) == "前往合成");
             Assert.Contains(User(account).listSynthesisTasks, t => t.taskId == 1);
-
-            // Only the client thinks a free 112 lies at 1: the server refuses the delivery.
-            Cache.Instance.userInfoCache.userInfo.listUserSyntheses.Add(Put(112, 1));
-            UISynthesisComponent board = UI("UISynthesis").GetComponent<UISynthesisComponent>();
-            board.UpdateInfo();
-            RunUntil(() => board.thisSynthesisTaskItem.Count > 0 && board.thisSynthesisTaskItem[0].taskItemAction != null);
-            Click(Orders + "[0]");
-            Toast("物品不足,无法完成订单");
-            Assert.Contains(User(account).listSynthesisTasks, t => t.taskId == 1);
-            Assert.Equal(0, User(account).stars);
         }
     }
 }

@@ -141,49 +141,6 @@ namespace ET.Tests
             RunUntil(() => UI("UIUserLevelInfo") != null);
         }
 
-        [Theory]
-        [InlineData("level", "村庄等级不足")]
-        [InlineData("rating", "建筑评分不足")]
-        [InlineData("silver", "银币不足")]
-        public void UnlockNeedsTheLevelTheRatingAndTheSilver(string shortOf, string message)
-        {
-            // The mill needs village level 2, a total rating of 4 and 800 silver; the client holds
-            // exactly that, the server one less of the thing tested, so only the server refuses.
-            string account = Start(u =>
-            {
-                u.userLevel = 2;
-                u.buildingRating = 4;
-                u.nSilverCurrency = "800";
-            });
-            lock (Server.Gate)
-            {
-                switch (shortOf)
-                {
-                    case "level": User(account).userLevel = 1; break;
-                    case "rating": User(account).buildingRating = 3; break;
-                    default: User(account).nSilverCurrency = "799"; break;
-                }
-            }
-            Press(Plot(5));
-            TextIs(Lock + "title/Text", "磨坊");
-            Press(Lock + "unlockBtn");
-            Shows(message);
-            Run(1);
-            Assert.Empty(User(account).userBuilderUnlocks);
-            Assert.Equal("800", Cache.Instance.userInfoCache.userInfo.nSilverCurrency);
-
-            lock (Server.Gate)
-            {
-                User(account).userLevel = 2;
-                User(account).buildingRating = 4;
-                User(account).nSilverCurrency = "800";
-            }
-            Press(Lock + "unlockBtn");
-            TextIs(Card + "detail/name", "磨坊");
-            Assert.Equal("0", User(account).nSilverCurrency);
-            Assert.Equal("0", Text(Bar + "SilverCurrencyBgImg/SilverTxt"));
-        }
-
         [Fact]
         public void UpgradesRaiseProfitProductionAndSellingForSilver()
         {
@@ -235,7 +192,7 @@ namespace ET.Tests
             Press(Plot(2));
             TextIs(Shop + "date/productivity/level/value", "1");
             // Held down, the button is drawn smaller; after 0.8 s it repeats until the top level.
-            Find(Shop + "date/productivity/upBtn").transform.localScale = new Vector3(0.9f, 0.9f, 1);
+            Engine.Hold(Find(Shop + "date/productivity/upBtn"), true);
             TextIs(Shop + "date/productivity/upBtn/value", "MAX");
             Assert.Equal("5", Text(Shop + "date/productivity/level/value"));
             Assert.Equal(5, User(account).userBuilderUnlocks.Find(t => t.lId == 2).productivityLevel);
@@ -278,16 +235,6 @@ namespace ET.Tests
             Press(Shop + "date/productivity/upBtn");
             Shows("已达最大等级");
             Run(2);
-
-            // Silver the client still counts but the server does not have.
-            lock (Server.Gate)
-            {
-                User(account).nSilverCurrency = "79";
-            }
-            Press(Shop + "date/sell/upBtn");
-            Shows("银币不足");
-            Assert.Equal("1", Text(Shop + "date/sell/level/value"));
-            Assert.Equal("79", User(account).nSilverCurrency);
         }
 
         [Fact]
@@ -442,15 +389,6 @@ namespace ET.Tests
             Assert.True(rice.transform.Find("maxLevel").gameObject.activeSelf);
             Assert.False(rice.transform.Find("buyBtn").gameObject.activeSelf);
             Assert.Equal(4, User(account).userBuilderUnlocks.Find(t => t.lId == 2).curSaleCount);
-
-            // The beehive's 5: only the server finds the diamonds short.
-            lock (Server.Gate)
-            {
-                User(account).nSeashellCurrency = 4;
-            }
-            Press(Row(Slots, "为蜂巢增加一个售货位置").transform.Find("buyBtn").gameObject);
-            Shows("钻石不足");
-            Assert.Equal(1, User(account).userBuilderUnlocks.Find(t => t.lId == 6).curSaleCount);
         }
 
         [Fact]

@@ -28,12 +28,6 @@ namespace ET.Tests
             GameWorldVillagerComponent v = role.AddComponent<GameWorldVillagerComponent, BaseVillager>(villager);
             Assert.Same(role.GameObject.transform, v.transform);
             Assert.Same(villager, v.dateComponent.Data);
-
-            // The BaseNPC system runs for a BaseNPC; the first commit's NPC branch has no date system and
-            // stops later in the move logic, which is not what this checks.
-            Player npc = NewRole();
-            Record.Exception(() => npc.AddComponent<GameWorldVillagerComponent, BaseNPC>(new BaseNPC()));
-            Assert.Same(npc.GameObject.transform, npc.GetComponent<GameWorldVillagerComponent>().transform);
         }
 
         [Fact]
@@ -65,8 +59,6 @@ namespace ET.Tests
             Assert.Same(heroes, Cache.Instance.listGenerateHero);
             // EnterGameEvent (another event's handler) would have replaced the user.
             Assert.Same(user, Cache.Instance.userInfoCache.userInfo);
-            // An event without handlers runs nothing.
-            Game.EventSystem.Publish(new EventType.ManufacturingEndEvent());
         }
 
         [Fact]

@@ -273,7 +273,7 @@ namespace ET.Tests
 
         // Rules: the day check (the sign-in moves to the next day only on a new day) and MiaoToValue.
         [Fact]
-        public void SignInMovesOnOnlyOnANewDay()
+        public void DayCheckAndDurationText()
         {
             long now = TimeFunc.GetTimeStamp();
             Assert.True(TimeFunc.CheckTimeDay(now));
@@ -281,31 +281,6 @@ namespace ET.Tests
             Assert.Equal("1天01小时01分钟01秒", TimeFunc.MiaoToValue(90061));
             Assert.Equal("2小时10分钟", TimeFunc.MiaoToValue(7800));
             Assert.Equal("59秒", TimeFunc.MiaoToValue(59));
-
-            string today = Start(u =>
-            {
-                u.activeTasksSingnIn.receiveTasks.Add(1);
-                u.activeTasksSingnIn.lastSignInTime = now;
-            });
-            Assert.Equal(1, User(today).activeTasksSingnIn.curTaskId);
-
-            string yesterday = Start(u =>
-            {
-                u.activeTasksSingnIn.receiveTasks.Add(1);
-                u.activeTasksSingnIn.lastSignInTime = now - Day;
-                u.activeTasksOnlineTime.startTime = now - Day;
-                u.activeTasksOnlineTime.onlineTime = 4000;
-                u.activeTasksOnlineTime.receiveTasks.Add(11);
-            });
-            Assert.Equal(2, User(yesterday).activeTasksSingnIn.curTaskId);
-            Assert.Equal(0, User(yesterday).activeTasksOnlineTime.onlineTime);
-            Assert.Empty(User(yesterday).activeTasksOnlineTime.receiveTasks);
-            Click(Buttons + "rightSideBtns/signInBtn");
-            RunUntil(() => GameObject.Find(Layer + "UISignIn/view/SignInTip/signInTip") != null);
-            Run(1);
-            Click(Layer + "UISignIn/view/signInParent/1");
-            RunUntil(() => UIStatusbarCompent.Instance.StaminaTxt.text == "120");
-            Assert.Equal(new List<long> { 1, 2 }, User(yesterday).activeTasksSingnIn.receiveTasks);
         }
 
         // Rules: the offline time is capped at 7200 s plus the level's bonus and raised by

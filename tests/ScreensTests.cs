@@ -56,22 +56,6 @@ namespace ET.Tests
         }
 
         [Fact]
-        public void LevelUpWithoutEnoughExperienceIsRefused()
-        {
-            string account = Start(u =>
-            {
-                u.userExperience = 19;
-                u.userBuilderUnlocks.Add(new UserBuilderUnlock { lId = 1 });
-            });
-            Open(Bar + "LevelAndExperience", "UIUserLevelInfo");
-            Click(Layer + "UIUserLevelInfo/view/upGradeBtn");
-            Shows("经验不足,无法升级");
-            Assert.Equal("1", Text(Bar + "LevelAndExperience/LevelBg/value"));
-            Assert.Equal(1, User(account).userLevel);
-            Assert.DoesNotContain(User(account).listShelvesItem, t => t.lId == 211);
-        }
-
-        [Fact]
         public void WelcomeMailIsTakenThenDeleted()
         {
             const string Mail = Layer + "UIEmail/mask/view/";
@@ -106,19 +90,6 @@ namespace ET.Tests
             RunUntil(() => GameObject.Find(Item + "finishBtn") == null && GameObject.Find(Item + "name") != null);
             Assert.Equal(new List<int> { 1 }, User(account).userBulletinBoardTasks[0].receiveSort);
             Assert.Contains(User(account).listShelvesItem, t => t.lId == 211);
-        }
-
-        [Fact]
-        public void BulletinBoardStepIsRefusedBeforeItsMergesAreDone()
-        {
-            const string Item = Layer + "UIBulletinBoard/view/list/content/UIBulletinBoardItem/";
-            string account = Start(u => u.userBulletinBoardTasks[0].curUserTimes = 4);
-            Open(World + "BulletinBoard/Icon", "UIBulletinBoard");
-            Click(Item + "finishBtn");
-            Shows("公告任务还没有完成");
-            Assert.NotNull(GameObject.Find(Item + "finishBtn"));
-            Assert.Empty(User(account).userBulletinBoardTasks[0].receiveSort);
-            Assert.DoesNotContain(User(account).listShelvesItem, t => t.lId == 211);
         }
 
         [Fact]

@@ -1,4 +1,4 @@
-// Stand-in-only frame API (not part of Unity): the frame loop, host input (click, drag) and a text view of the scene tree.
+// Stand-in-only frame API (not part of Unity): the frame loop, host input (click, drag, hold, type) and a text view of the scene tree.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -146,6 +146,38 @@ namespace UnityEngine
                 ExecuteEvents.Execute(to, data, ExecuteEvents.dropHandler);
             }
             return ExecuteEvents.Execute(from, data, ExecuteEvents.endDragHandler) | done;
+        }
+
+        // Pointer down on go, which is drawn pressed (scale 0.9, as a button's pressed transition does);
+        // with down false it is drawn as before, the pointer goes up and the release clicks it.
+        public static bool Hold(GameObject go, bool down)
+        {
+            if (go == null || !go.activeInHierarchy || !Hit(go))
+            {
+                return false;
+            }
+            go.transform.localScale = down ? new Vector3(0.9f, 0.9f, 1f) : Vector3.one;
+            PointerEventData data = Pointer(go);
+            if (down)
+            {
+                ExecuteEvents.Execute(go, data, ExecuteEvents.pointerDownHandler);
+                return true;
+            }
+            ExecuteEvents.Execute(go, data, ExecuteEvents.pointerUpHandler);
+            return ExecuteEvents.Execute(go, data, ExecuteEvents.pointerClickHandler);
+        }
+
+        // Typed at a slider, TEXT sets its value as a drag does (onValueChanged fires); at an input field, its text.
+        public static void Type(GameObject go, string text)
+        {
+            if (go.Has<UI.Slider>() is UI.Slider slider)
+            {
+                slider.value = float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+            }
+            else
+            {
+                go.GetComponent<UI.InputField>().text = text;
+            }
         }
 
         static PointerEventData Pointer(GameObject go)

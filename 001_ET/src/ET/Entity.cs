@@ -44,19 +44,9 @@ namespace ET
 			return this.Add<K>(true, new[] { typeof(P1), typeof(P2) }, p1, p2);
 		}
 
-		public T AddChild<T>(bool isFromPool = false) where T: Entity
-		{
-			return this.Add<T>(false, Type.EmptyTypes);
-		}
-
 		public T AddChild<T, A>(A a, bool isFromPool = false) where T: Entity
 		{
 			return this.Add<T>(false, new[] { typeof(A) }, a);
-		}
-
-		public void RemoveComponent<K>() where K: Entity
-		{
-			this.GetComponent<K>()?.Dispose();
 		}
 
 		private T Add<T>(bool isComponent, Type[] argTypes, params object[] args) where T: Entity
