@@ -211,7 +211,8 @@ namespace UnityEngine
             return true;
         }
 
-        // One line per object, two spaces per level: name, " (off)" when inactive, a text in quotes, " [button]".
+        // One line per object, two spaces per level: name, " (off)" when inactive, " x0.5" for a scale other than 1,
+        // a text in quotes, " [button]".
         public static string Print(GameObject root)
         {
             var sb = new StringBuilder();
@@ -229,6 +230,10 @@ namespace UnityEngine
             if (!go.activeSelf)
             {
                 sb.Append(" (off)");
+            }
+            if (t.localScale.x != 1)
+            {
+                sb.Append(" x").Append(t.localScale.x.ToString(System.Globalization.CultureInfo.InvariantCulture));
             }
             string text = go.Has<UI.Text>()?.text ?? go.Has<UI.InputField>()?.text;
             if (text != null)
