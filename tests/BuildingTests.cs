@@ -86,6 +86,7 @@ namespace ET.Tests
             TextIs(Card + "detail/name", "水稻田");
             Assert.Null(GameObject.Find(Plot(2) + "/nullImg"));
             Assert.Null(GameObject.Find(Plot(3) + "/nullImg"));
+            TextIs(Layer + "UIMain/RightTopSide/StartTask/mask/view/value", "建造水稻田(1/1)");
             Press(Card + "okBtn");
             TextIs(Card + "detail/name", "车轮");
             Assert.Equal("2", Text(Card + "rewardPanel/IconBg/count"));
@@ -134,8 +135,8 @@ namespace ET.Tests
             Press(Layer + "UIGuide/btn");
             TextIs(Card + "detail/name", "米饭");
 
-            // With the experience there, the shortcut opens the level-up window.
-            Start(u => u.userExperience = 25);
+            // With exactly the experience needed (20), the shortcut opens the level-up window.
+            Start(u => u.userExperience = 20);
             Press(Plot(5));
             Press(Lock + "need/userLevel/unFinish/moveBtn");
             RunUntil(() => UI("UIUserLevelInfo") != null);
@@ -383,6 +384,11 @@ namespace ET.Tests
             RunUntil(() => Row(Slots, "店铺售位 3/4") != null);
             rice = Row(Slots, "为水稻田增加一个售货位置");
             Assert.Equal("20", rice.transform.Find("buyBtn/icon/Text").GetComponent<UnityEngine.UI.Text>().text);
+            // Short of diamonds, then with them, the button still buys.
+            Cache.Instance.userInfoCache.userInfo.nSeashellCurrency = 15;
+            Press(rice.transform.Find("buyBtn").gameObject);
+            Shows("钻石不足");
+            Cache.Instance.userInfoCache.userInfo.nSeashellCurrency = 25;
             Press(rice.transform.Find("buyBtn").gameObject);
             TextIs(Bar + "SeashellCurrencyBgImg/SeashellTxt", "5");
             Assert.Equal("店铺售位 4/4", rice.transform.Find("curCount/value").GetComponent<UnityEngine.UI.Text>().text);

@@ -237,11 +237,16 @@ namespace ET.Tests
             Click(Raider);
             Click(Raider);
             Assert.NotNull(GameObject.Find(Raider));
+            string logs = "";
+            Application.LogCallback hear = (t, _, _) => logs += t;
+            Application.logMessageReceived += hear;
             Click(Raider);
             Assert.Null(PlayerComponent.Instance.Get(UIMainCompent.Instance.thiefId));
             // Paid as its popup shows (a visitor's sale may land in the same seconds).
             RunUntil(() => Engine.Print(null).Contains("\"+200\""));
             Run(0.2f);
+            Application.logMessageReceived -= hear;
+            Assert.DoesNotContain("Exception", logs);
             Assert.Null(GameObject.Find(Tips + "thiefTip"));
             Assert.False(UIMainCompent.Instance.isThiefIn);
 
@@ -252,6 +257,10 @@ namespace ET.Tests
                 Click(Raider);
             }
             Assert.Equal(0.2f, Find(W + "PlayerParent/SpecialRole/role/Anim/Hp/value").GetComponent<Image>().fillAmount, 3);
+            // The boar walks again; fleeing legs keep up.
+            Run(11);
+            Assert.Equal(1f, PlayerComponent.Instance.Get(UIMainCompent.Instance.mammonId).GetComponent<GameWorldMammonMoveLogicComponent>().moveSpeed);
+            RunUntil(() => Me.userVisitors.Select(v => PlayerComponent.Instance.Get(v.lId)?.GetComponent<GameWorldVisitorComponent>()).Any(c => c?.moveComponent.buyState == GameWorldVisitorMoveLogicComponent.BuyState.离开中 && c.animComponent.armature.anim.timeScale == 1f));
             Click(Raider);
             Assert.Contains("卖出野猪肉挽回一定的损失", Engine.Print(null));
             RunUntil(() => Engine.Print(null).Contains("\"+200\""));
@@ -272,6 +281,11 @@ namespace ET.Tests
             Run(350);
             Assert.Equal(10, User(account).guardAttackTimes);
             RunUntil(() => UIMainCompent.Instance.isMammonIn, 30);
+            // Far off: one chase, 6.6 s.
+            Transform pig = PlayerComponent.Instance.Get(UIMainCompent.Instance.mammonId).GameObject.transform;
+            pig.localPosition = new Vector3(-2130, -1360, 0);
+            Run(5);
+            Assert.Equal(-2130, pig.localPosition.x);
             RunUntil(() => !UIMainCompent.Instance.isMammonIn, 30);
             RunUntil(() => User(account).guardAttackTimes == 5 && Me.guardAttackTimes == 5);
             RunUntil(() => Silver(account) == "200");
@@ -334,10 +348,13 @@ namespace ET.Tests
         [Fact]
         public void ThePlayersVillagerCarriesATwigToTheBonfireForSilver()
         {
-            string account = Start(u => u.userBuilderUnlocks.Add(new UserBuilderUnlock { lId = 1 }));
+            string account = Start();
             GameWorldVillagerComponent villager = PlayerComponent.Instance.Get(Me.userVillagers[0].villagetId).GetComponent<GameWorldVillagerComponent>();
             Assert.Equal("樵夫", villager.dateComponent.Data.villagerName);
             Assert.Equal("PlayerParent", villager.transform.parent.name);
+            Run(30);
+            Assert.Equal(GameWorldVillagerMoveLogicComponent.WorkingState.等待中, villager.moveComponent.workingState);
+            Me.userBuilderUnlocks.Add(new UserBuilderUnlock { lId = 1 });
             RunUntil(() => villager.moveComponent.workingState == GameWorldVillagerMoveLogicComponent.WorkingState.获取产品, 30);
             RunUntil(() => Silver(account) == "100", 60);
         }
@@ -386,6 +403,10 @@ namespace ET.Tests
             Assert.Equal(RatingType.好评, main.userRatings[14].ratingType);
             Assert.Equal(1f + (1f / 15 - 0.5f) / 2, main.sellGainOfGoodReviews, 5);
             RunUntil(() => Engine.Print(Find(W + "GlodenParent")).Contains("\"+8\""));
+            main.userRatings.RemoveRange(0, 14);
+            main.userRatings.AddRange(Enumerable.Repeat(main.userRatings[0], 30 - main.userRatings.Count));
+            RunUntil(() => main.sellGainOfGoodReviews > 1.2f, 60);
+            Assert.Equal(1.25f, main.sellGainOfGoodReviews, 5);
         }
     }
 }

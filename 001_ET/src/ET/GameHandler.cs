@@ -73,6 +73,7 @@ namespace ET
                     break;
                 case Protocol.GameCmd.Cmd_TaskInfo:
                     Cache.Instance.userInfoCache.taskRecord = message.Get<ClientProtocol.AllTaskRecord>();
+                    SingleInstance<EventCenter>.Instance.Broadcast(EType.UpdateStartTaskProgress);
                     break;
                 case Protocol.GameCmd.Cmd_GuideTaskState:
                     Cache.Instance.userInfoCache.guideTaskState = message.Get<ClientProtocol.GuideTaskState>();

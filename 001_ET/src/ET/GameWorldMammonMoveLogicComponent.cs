@@ -83,6 +83,7 @@ namespace ET
         /// </summary>
         void ThiefWalk()
         {
+            moveSpeed = 1F;
             moveType = MoveType.走路;
             PlayCurAnimation();
             transform.DOKill();

@@ -118,6 +118,7 @@ namespace ET
             clickTime++;
             if (clickTime >= SingleInstance<Cache>.Instance.baseData.Constant.ThiefClickTimes)
             {
+                DG.Tweening.DOTween.Kill(moveComponent.transform);
                 UIWorldComponent.Instance.RemoveSpecialRole(curThiefId, true);
                 UIWorldComponent.Instance.AddSilver(moveComponent.transform.position, LargeNumberHelper.StringPositiveMultiplication(SingleInstance<Cache>.Instance.userInfoCache.userInfo.eachMinSilver, (SingleInstance<Cache>.Instance.baseData.Constant.ThiefAddSilver / 60f).ToString()));
             }

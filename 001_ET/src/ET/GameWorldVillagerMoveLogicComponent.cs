@@ -143,11 +143,11 @@ namespace ET
 				}
 				return;
 			}
-			// Only 等待中 and 获取产品完成 start a move. Other states wait for a tween callback, so a move
-			// is never restarted each frame.
+			// Only 等待中 (while the product's places are unlocked) and 获取产品完成 start a move. Other
+			// states wait for a tween callback, so a move is never restarted each frame.
 			if (roleComponent.dateComponent.Data.lBaseId == 1)
 			{
-				if (workingState == WorkingState.等待中)
+				if (workingState == WorkingState.等待中 && CheackWillWork())
 				{
 					MoveToStart();
 				}

@@ -834,9 +834,7 @@ namespace ET
                 // none gives 0.75.
                 UIMainCompent.Instance.sellGainOfGoodReviews = 1f + ((float)goodCount / count - 0.5f) * 100 / 200;
             }
-            // Past 30 entries the oldest rating is dropped before recounting, but the ratio still
-            // divides by count taken before the removal. Example: 31 entries, 20 good after
-            // removal gives 20 / 31.
+            // Past 30 entries the oldest rating is dropped before recounting.
             if (count >= 31)
             {
                 UIMainCompent.Instance.userRatings.Remove(UIMainCompent.Instance.userRatings[0]);
@@ -848,7 +846,7 @@ namespace ET
                         goodCount += 1;
                     }
                 }
-                UIMainCompent.Instance.sellGainOfGoodReviews = 1f + ((float)goodCount / count - 0.5f) * 100 / 200;
+                UIMainCompent.Instance.sellGainOfGoodReviews = 1f + ((float)goodCount / UIMainCompent.Instance.userRatings.Count - 0.5f) * 100 / 200;
             }
             AppraiseSet(true, userRating.ratingValue);
         }
@@ -875,9 +873,9 @@ namespace ET
                     break;
             }
             this.animName = animName;
-            // Animation speed follows world speed and slows as speed rises, matching the path time
+            // Animation speed follows world speed and rises with speed, matching the path time
             // scaling. Example: wordSpeed 2, speed 1 gives 1.0.
-            roleComponent.animComponent.SetAnimSpeed(0.5f * UIWorldComponent.Instance.wordSpeed / speed);
+            roleComponent.animComponent.SetAnimSpeed(0.5f * UIWorldComponent.Instance.wordSpeed * speed);
             roleComponent.animComponent.PlayAnim(animName);
         }
 

@@ -298,11 +298,11 @@ namespace ET
                 var com = await CreateBuildingUnlockRewardItemUI.Create();
 
                 int hadCount = 0;
-                // Counts each unlocked entry with a matching id as one item held; locked entries
-                // are ignored.
+                // Counts each unlocked, known entry with a matching id as one item held; locked
+                // and fogged entries are ignored.
                 foreach (var i in SingleInstance<Cache>.Instance.userInfoCache.userInfo.listUserSyntheses)
                 {
-                    if (i.lId == item.itemId && !i.isLock)
+                    if (i.lId == item.itemId && !i.isLock && !i.isUnkonw)
                     {
                         hadCount += 1;
                     }

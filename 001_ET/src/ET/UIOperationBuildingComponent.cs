@@ -1427,7 +1427,7 @@ namespace ET
 		}
 
 		/// <summary>
-		/// If experience already exceeds the next level's need, the level-up window is opened with
+		/// If experience already reaches the next level's need, the level-up window is opened with
 		/// a guided upgrade and this panel refreshes after the level-up; otherwise it can jump to
 		/// the building GetMinStarNeed returns and open it with the research hint.
 		/// </summary>
@@ -1439,7 +1439,7 @@ namespace ET
 			}
 
 			// A missing next-level row, as at the top level, fails here.
-			if (SingleInstance<Cache>.Instance.userInfoCache.userInfo.userExperience > SingleInstance<Cache>.Instance.baseData.ListBaseUserUpGrade.Find(t => t.level == SingleInstance<Cache>.Instance.userInfoCache.userInfo.userLevel + 1).needExperience)
+			if (SingleInstance<Cache>.Instance.userInfoCache.userInfo.userExperience >= SingleInstance<Cache>.Instance.baseData.ListBaseUserUpGrade.Find(t => t.level == SingleInstance<Cache>.Instance.userInfoCache.userInfo.userLevel + 1).needExperience)
 			{
 				UIUserLevelInfoFactory.Show(() =>
 				{

@@ -80,7 +80,7 @@ namespace ET
         void OnBuySaleCountClick()
         {
             // Listeners are dropped to stop repeat taps while a request is pending; SetDate adds
-            // them back on success or at the maximum.
+            // them back on every outcome.
             buyBtn.onClick.RemoveAllListeners();
             if (curUserBuilding.curSaleCount > curBaseBuilding.addSaleCountNeed.Count)
             {
@@ -88,12 +88,12 @@ namespace ET
                 SetDate(curBaseBuilding.lId);
                 return;
             }
-            // Local diamond check before sending; the "not enough diamonds" branch returns without
-            // re-adding the listener.
+            // Local diamond check before sending.
             if (SingleInstance<Cache>.Instance.userInfoCache.userInfo.nSeashellCurrency <
                 curBaseBuilding.addSaleCountNeed[curUserBuilding.curSaleCount - 1])
             {
                 PromotBox.Show("钻石不足", 1.5f);
+                SetDate(curBaseBuilding.lId);
                 return;
             }
             SingleInstance<Handler>.Instance.GameRequest(Protocol.GameCmd.Cmd_BuildingManageAddSaleCount,
@@ -104,6 +104,7 @@ namespace ET
                     if (message.code == 400)
                     {
                         PromotBox.Show(message.Get<string>(), 1.5f);
+                        SetDate(curBaseBuilding.lId);
                     }
                     else if (message.code == 200)
                     {

@@ -797,9 +797,13 @@ namespace ET
                 }
                 else
                 {
-                    // With reward animations off, the callback runs once per requested coin, and
-                    // isActionOnce does not apply.
+                    // With reward animations off, the callback runs right away for each requested
+                    // coin, or only for the first one with isActionOnce.
                     moveEndAction?.Invoke();
+                    if (isActionOnce)
+                    {
+                        moveEndAction = null;
+                    }
                 }
             }
 

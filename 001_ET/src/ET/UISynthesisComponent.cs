@@ -1277,7 +1277,7 @@ namespace ET
                         int itemCount = 0;
                         for (int k = 0; k < SingleInstance<Cache>.Instance.userInfoCache.userInfo.listUserSyntheses.Count; k++)
                         {
-                            if (SingleInstance<Cache>.Instance.userInfoCache.userInfo.listUserSyntheses[k].lId == task.needList[j].itemId && !SingleInstance<Cache>.Instance.userInfoCache.userInfo.listUserSyntheses[k].isLock)
+                            if (SingleInstance<Cache>.Instance.userInfoCache.userInfo.listUserSyntheses[k].lId == task.needList[j].itemId && !SingleInstance<Cache>.Instance.userInfoCache.userInfo.listUserSyntheses[k].isLock && !SingleInstance<Cache>.Instance.userInfoCache.userInfo.listUserSyntheses[k].isUnkonw)
                             {
                                 // The indexer throws if the cache has an item with no view at that
                                 // lattice.

@@ -542,14 +542,12 @@ namespace ET
 
 			      lastDis = currDis;
 		      }
-		      else
-		      {
-			      // Dead branch while fTime stays between 0 and 1; here it forces the next frame
-			      // to check.
-			      fTime = 2f;
-			      lastDis = -1;
-		      }
-
+	      }
+	      else
+	      {
+		      // While no pig is sought, the next search checks at once and takes a fresh distance.
+		      fTime = 2f;
+		      lastDis = -1;
 	      }
       }
 	}
