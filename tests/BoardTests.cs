@@ -120,6 +120,8 @@ namespace ET.Tests
             Assert.False(User(account).listUserSyntheses.Find(t => t.lattice == 23).isUnkonw);
             Assert.True(User(account).listUserSyntheses.Find(t => t.lattice == 41).isUnkonw);
             Assert.Equal("一对车轮   2级", Text(Detail + "nameAndLevel"));
+            Drag(Item(41), Cell(42));
+            RunUntil(() => At(account, 42) == 113);
 
             Drag(Item(40), Cell(47));
             RunUntil(() => At(account, 47) == 111);
@@ -249,8 +251,11 @@ namespace ET.Tests
             Click(Detail + "SellBtn");
             RunUntil(() => UIStatusbarCompent.Instance.SilverTxt.text == "1");
             Assert.Equal(111, At(account, 40));
-            Tap(30);
-            RunUntil(() => Count(Cell(40)) == 0);
+            // The drag sends the sale; the merge that follows stays on screen.
+            Drag(Item(30), Cell(31));
+            RunUntil(() => At(account, 31) == 102);
+            Tap(31);
+            Assert.Equal("一对车轮   2级", Text(Detail + "nameAndLevel"));
             Assert.Equal(0, At(account, 40));
             Assert.Equal("1", User(account).nSilverCurrency);
         }
@@ -375,8 +380,11 @@ namespace ET.Tests
         {
             const string Panel = Layer + "UIBuilderUnlock/Bg/ContentBg/UnlockBtn/Text";
             string account = OpenBoard(u => u.listUserSyntheses.Add(Put(112, 0, true)));
+            // Neither the locked 112 nor the fogged one at 23 is held.
+            Assert.Contains("0 / 1", Text(Orders + "[0]/task/bg/Icon_1/Text"));
             Click(Orders + "[0]");
             RunUntil(() => GameObject.Find(Panel) != null && Text(Panel) == "前往合成");
+            Assert.Contains("0 / 1", Engine.Print(Find(Layer + "UIBuilderUnlock")));
             Assert.Contains(User(account).listSynthesisTasks, t => t.taskId == 1);
         }
     }

@@ -171,6 +171,11 @@ namespace ET.Tests
         public void MainTaskPaysSilverAndGoOpensTheBuilding()
         {
             string account = Start(u => u.userBuilderUnlocks.Add(new UserBuilderUnlock { lId = 1, curBuildingLevel = 1 }));
+            // The GM panel's reward-animation toggle off (on, then off: it starts off here).
+            Click(Bar + "setBtn");
+            Click(Bar + "setPlanel/receive");
+            Click(Bar + "setPlanel/receive");
+            Click(Bar + "setPlanel");
             Click(Buttons + "bottomBtnList/mainTaskBtn");
             const string Rows = Layer + "UIMainTask/view/task/mask/content/UIMainTaskItem";
             RunUntil(() => GameObject.Find(Rows + "[2]") != null);
@@ -211,7 +216,7 @@ namespace ET.Tests
         [Fact]
         public void TutorialLeadsToTheShopAndSavesTheStep()
         {
-            string account = Start(u => u.guideStep = 1000);
+            string account = Start(u => u.guideStep = new GameServer.Data(GameData).Get<UserInfo>("UserInfo").guideStep);
             Shows("为恢复海岛往日的繁荣");
             Assert.Null(GameObject.Find(Buttons + "bottomBtnList/buidlingBtn"));
             Click(Guide + "btn");
@@ -266,6 +271,8 @@ namespace ET.Tests
             lock (Server.Gate)
             {
                 Assert.Equal(22, User(account).userBuilderUnlocks.Count);
+                Assert.Equal(new List<long> { 1, 10, 4, 7 }, User(account).userUnlockBuildingSellGoods);
+                Assert.Equal(10, User(account).guardAttackTimes);
                 Assert.Equal(100, User(account).stars);
                 Assert.Equal("300", User(account).eachMinSilver);
             }

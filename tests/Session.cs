@@ -20,6 +20,11 @@ namespace ET.Tests
         public const string Bar = Layer + "UIStatusBar/StatusBar/BgImg/";
 
         public static GameServer.Server Server;
+        /// <summary>
+        /// The README's data file, and the tests' copy of it in which a new player is past the tutorial.
+        /// </summary>
+        public static readonly string GameData = Path.Combine(AppContext.BaseDirectory, "GameData.json");
+        public static readonly string PastTutorial = Path.Combine(AppContext.BaseDirectory, "PastTutorial.json");
         private static int accounts;
 
         /// <summary>
@@ -29,7 +34,8 @@ namespace ET.Tests
         {
             if (Server == null)
             {
-                Server = GameServer.Server.Start(0, 0);
+                File.WriteAllText(PastTutorial, File.ReadAllText(GameData).Replace("\"guideStep\":1000", "\"guideStep\":1011"));
+                Server = GameServer.Server.Start(0, 0, PastTutorial);
             }
             Reset();
             Application.dataPath = AssetsFolder();

@@ -74,7 +74,7 @@ namespace ET.Tests
             int loginPort = Server.LoginPort, gamePort = Server.GamePort;
             Server.Stop();
             RunUntil(() => Engine.Print(null).Contains("\"服务器断开链接\""));
-            Server = GameServer.Server.Start(loginPort, gamePort);
+            Server = GameServer.Server.Start(loginPort, gamePort, PastTutorial);
             RunUntil(() => Engine.Print(null).Contains("\"重连成功\""));
             Assert.True(NetWork.Instance.GetGame().IsConnect());
             Assert.NotSame(link, Server.Accounts[account].Game);

@@ -11,6 +11,15 @@ using Kind = ClientProtocol.BaseSynthesis.SynthesisKind;
 
 namespace GameServer
 {
+    public partial class Player
+    {
+        /// <summary>
+        /// Items sold since the last merge: the client sends a sale on its next action and keeps the
+        /// sold item on its board until the sale's reply comes, so the merge it sends meanwhile still holds it.
+        /// </summary>
+        public List<UserSynthesis> Sold = new List<UserSynthesis>();
+    }
+
     public partial class Server
     {
         const int Cells = 63;
@@ -163,12 +172,15 @@ namespace GameServer
 
         /// <summary>
         /// The client merges, moves or swaps on its own board and sends the whole board: exactly two
-        /// cells may differ, and the server applies the same rule to its board.
+        /// cells may differ, and the server applies the same rule to its board. As on the client, any
+        /// item but a locked one may be dragged, a fogged one too.
         /// </summary>
         object Merge(Conn c, SocketModel m)
         {
             UserInfo u = c.Player.User;
             List<UserSynthesis> board = u.listUserSyntheses, sent = m.Get<List<UserSynthesis>>();
+            sent.RemoveAll(t => At(board, t.lattice) == null && c.Player.Sold.Exists(s => s.lattice == t.lattice && s.lId == t.lId));
+            c.Player.Sold.Clear();
             List<int> changed = Enumerable.Range(0, Cells).Where(i => Id(board, i) != Id(sent, i)).ToList();
             if (changed.Count != 2)
             {
@@ -179,7 +191,7 @@ namespace GameServer
             {
                 UserSynthesis item = a ?? b;
                 int to = a == null ? changed[0] : changed[1];
-                if (item == null || Fixed(item) || Id(sent, to) != item.lId || Id(sent, item.lattice) != 0)
+                if (item == null || item.isLock || Id(sent, to) != item.lId || Id(sent, item.lattice) != 0)
                 {
                     throw new Refuse("无法移动该物品");
                 }
@@ -191,7 +203,7 @@ namespace GameServer
                 {
                     throw new Refuse("物品不同,无法合成");
                 }
-                if (Fixed(a) || Fixed(b))
+                if (a.isLock || b.isLock)
                 {
                     throw new Refuse("无法移动该物品");
                 }
@@ -208,7 +220,7 @@ namespace GameServer
                 UserSynthesis target = Id(sent, b.lattice) == to.lId ? b : a, source = target == a ? b : a;
                 // A merge into level 5 or more (not coins) drops a coin where the dragged item was.
                 long coin = to.nLevel >= 5 && to.synthesisKind != Kind.金币 ? Data.Synthesis.Find(t => t.synthesisKind == Kind.金币).lId : 0;
-                if (Id(sent, target.lattice) != to.lId || Id(sent, source.lattice) != coin || Fixed(source) || target.isUnkonw)
+                if (Id(sent, target.lattice) != to.lId || Id(sent, source.lattice) != coin || source.isLock || target.isUnkonw)
                 {
                     throw new Refuse("无法合成");
                 }
@@ -506,6 +518,7 @@ namespace GameServer
                 throw new Refuse("该物品无法出售");
             }
             u.listUserSyntheses.Remove(item);
+            c.Player.Sold.Add(item);
             u.nSilverCurrency = LargeNumberHelper.StringIntAdd(u.nSilverCurrency, b.szPrice.ToString());
             return new SynthesisSellResult { userSyntheses = u.listUserSyntheses };
         }

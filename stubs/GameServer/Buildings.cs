@@ -32,6 +32,21 @@ namespace GameServer
             return u.userBuilderUnlocks.Find(t => t.lId == id) ?? throw new Refuse("建筑未解锁");
         }
 
+        /// <summary>
+        /// The building at its first levels with its level-1 goods researched; the guard tower (22)
+        /// comes with the config's first attacks (Constant.GuardInitAttackTimes).
+        /// </summary>
+        void AddBuilding(UserInfo u, long id)
+        {
+            u.userBuilderUnlocks.Add(FirstLevels(new UserBuilderUnlock { lId = id }));
+            BaseOperationSellGoods goods = Data.SellGoods.Find(t => t.buildinId == id);
+            goods?.sellGoods.FindAll(t => t.nLevel == 1).ForEach(t => u.userUnlockBuildingSellGoods.Add(t.lId));
+            if (id == 22)
+            {
+                u.guardAttackTimes += Data.Constant.GuardInitAttackTimes;
+            }
+        }
+
         object UnlockBuilding(Conn c, SocketModel m)
         {
             UserInfo u = c.Player.User;
@@ -53,9 +68,7 @@ namespace GameServer
             // The rice field comes with its shelf (3), the beehive with the brewery (7).
             foreach (long unlock in id == 2 ? new long[] { 2, 3 } : id == 6 ? new long[] { 6, 7 } : new[] { id })
             {
-                u.userBuilderUnlocks.Add(FirstLevels(new UserBuilderUnlock { lId = unlock }));
-                BaseOperationSellGoods goods = Data.SellGoods.Find(t => t.buildinId == unlock);
-                goods?.sellGoods.FindAll(t => t.nLevel == 1).ForEach(t => u.userUnlockBuildingSellGoods.Add(t.lId));
+                AddBuilding(u, unlock);
             }
             b.rewards.ForEach(r => AddShelves(u, r.rewardId, r.rewardNumber));
             if (b.isHaveSynthesis || id == 1)

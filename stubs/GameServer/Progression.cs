@@ -327,7 +327,7 @@ namespace GameServer
                     {
                         if (!u.userBuilderUnlocks.Exists(t => t.lId == b.lId))
                         {
-                            u.userBuilderUnlocks.Add(FirstLevels(new UserBuilderUnlock { lId = b.lId }));
+                            AddBuilding(u, b.lId);
                         }
                     }
                     u.eachMinSilver = MinSilver(c.Player);

@@ -121,7 +121,8 @@ namespace UnityEngine
             return ExecuteEvents.Execute(go, data, ExecuteEvents.pointerClickHandler) | down | up;
         }
 
-        // Begin-drag on from, drag with the pointer moved to `to`, drop on `to`, end-drag on from.
+        // Begin-drag on from, ten frames in real time (a third of a second) while the hand moves, drag with
+        // the pointer moved to `to`, drop on `to`, end-drag on from.
         public static bool Drag(GameObject from, GameObject to)
         {
             if (from == null || !from.activeInHierarchy)
@@ -131,6 +132,11 @@ namespace UnityEngine
             PointerEventData data = Pointer(from);
             data.pointerDrag = from;
             bool done = ExecuteEvents.Execute(from, data, ExecuteEvents.beginDragHandler);
+            for (int i = 0; i < 10; i++)
+            {
+                Step();
+                System.Threading.Thread.Sleep((int)(FrameTime * 1000));
+            }
             if (to != null)
             {
                 Vector2 p = to.transform.position;
