@@ -234,12 +234,13 @@ namespace ET.Tests
             }
             Cache.Instance.userInfoCache.userInfo.nSilverCurrency = "80";
             Click(Layer + "UIBuilderUnlock/Bg/ContentBg/UnlockBtn");
-            RunUntil(() => User(account).userCurUnlockBuilder[0].curStage == 1);
+            // The reply, shown on the bar, comes after the server is done.
+            RunUntil(() => Text(Bar + "LevelAndExperience/ExpTxt") == "10/20");
+            Assert.Equal(1, User(account).userCurUnlockBuilder[0].curStage);
             Assert.Equal("30", User(account).nSilverCurrency);
             Assert.Equal(10, User(account).userExperience);
             Assert.Contains(User(account).listSynthesisTasks, t => t.taskType == SynthesisTaskType.建筑 && t.lBaseId == 2);
             Assert.Contains(User(account).listShelvesItem, t => t.lId == 201);
-            RunUntil(() => Text(Bar + "LevelAndExperience/ExpTxt") == "10/20");
         }
 
         [Fact]
