@@ -155,7 +155,7 @@ namespace UnityEngine
         }
 
         // Pointer down on go, which is drawn pressed (scale 0.9, as a button's pressed transition does);
-        // with down false it is drawn as before, the pointer goes up and the release clicks it.
+        // with down false it is drawn at scale 1 again, the pointer goes up and the release clicks it.
         public static bool Hold(GameObject go, bool down)
         {
             if (go == null || !go.activeInHierarchy || !Hit(go))
