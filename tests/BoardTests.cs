@@ -212,8 +212,8 @@ namespace ET.Tests
                 u.listUserSyntheses.Add(Put(112, 1));
                 u.listUserSyntheses.Add(Put(112, 2));
             });
-            Assert.Equal("完成", Text(Orders + "[0]/task/finishBtn/Text"));
-            Click(Orders + "[0]");
+            Assert.Equal("完成", Text(Orders + "[1]/task/finishBtn/Text"));
+            Click(Orders + "[1]");
             RunUntil(() => Text(Bar + "StarsBgImg/StarsTxt") == "2");
             Assert.Equal(2, User(account).stars);
             Assert.Equal(0, At(account, 0));
@@ -382,8 +382,8 @@ namespace ET.Tests
             const string Panel = Layer + "UIBuilderUnlock/Bg/ContentBg/UnlockBtn/Text";
             string account = OpenBoard(u => u.listUserSyntheses.Add(Put(112, 0, true)));
             // Neither the locked 112 nor the fogged one at 23 is held.
-            Assert.Contains("0 / 1", Text(Orders + "[0]/task/bg/Icon_1/Text"));
-            Click(Orders + "[0]");
+            Assert.Contains("0 / 1", Text(Orders + "[1]/task/bg/Icon_1/Text"));
+            Click(Orders + "[1]");
             RunUntil(() => GameObject.Find(Panel) != null && Text(Panel) == "前往合成");
             Assert.Contains("0 / 1", Engine.Print(Find(Layer + "UIBuilderUnlock")));
             Assert.Contains(User(account).listSynthesisTasks, t => t.taskId == 1);

@@ -217,6 +217,10 @@ namespace ET.Tests
         public void TutorialLeadsToTheShopAndSavesTheStep()
         {
             string account = Start(u => u.guideStep = new GameServer.Data(GameData).Get<UserInfo>("UserInfo").guideStep);
+            Shows("太平洋海底的地壳变动");
+            Click(Guide + "bg");
+            Shows("村长委托我帮忙带领岛上的居民重建家园");
+            Click(Guide + "bg");
             Shows("为恢复海岛往日的繁荣");
             Assert.Null(GameObject.Find(Buttons + "bottomBtnList/buidlingBtn"));
             Click(Guide + "btn");
@@ -230,6 +234,31 @@ namespace ET.Tests
             Click(Guide + "btn");
             RunUntil(() => User(account).guideStep == 1001);
             Shows("店铺终于开起来了");
+
+            // On the board the guide merges 101, 102 and 103, taps the 104 for a 111 to merge,
+            // then hands in the order it points at: the new player's villager order, worth 2 stars.
+            const string Cells = Layer + "UISynthesis/view/mainPanel/lattices/Viewport/Content/SynthesisLattice";
+            Click(Guide + "btn");
+            Shows("完成订单");
+            Click(Guide + "bg");
+            Shows("相同的物品可以合成");
+            foreach (int from in new[] { 30, 32, 39 })
+            {
+                Drag(Cells + "[" + from + "]/UISynthesisItem", Cells + "[31]");
+                Run(1);
+            }
+            // The 104 makes one of its goods at random: the guide asks for taps until a 111 is made.
+            while (Text(Guide + "dialog/text") != "又有可合成的物品了")
+            {
+                Click(Guide + "btn");
+                Run(1);
+            }
+            int made = Cache.Instance.userInfoCache.userInfo.listUserSyntheses.Find(t => t.lId == 111 && t.lattice != 40).lattice;
+            Drag(Cells + "[" + made + "]/UISynthesisItem", Cells + "[40]");
+            Shows("可以完成任务了，点击提交");
+            Click(Guide + "btn");
+            RunUntil(() => Text(Bar + "StarsBgImg/StarsTxt") == "2");
+            Shows("有星星就可以");
         }
 
         // Job 39.
