@@ -19,16 +19,6 @@ namespace ET.Tests
         private const string Orders = Board + "bgScroll/view/bg/taskPanel/UISynthesisTaskItem";
         private const string Shelves = Board + "bgScroll/view/bg/shelvesBg/";
 
-        private static string Cell(int lattice)
-        {
-            return Board + "mainPanel/lattices/Viewport/Content/SynthesisLattice[" + lattice + "]";
-        }
-
-        private static string Item(int lattice)
-        {
-            return Cell(lattice) + "/UISynthesisItem";
-        }
-
         /// <summary>
         /// Children of an object, counted without asking for one (a blank placeholder answers every
         /// path it is asked for).

@@ -237,14 +237,13 @@ namespace ET.Tests
 
             // On the board the guide merges 101, 102 and 103, taps the 104 for a 111 to merge,
             // then hands in the order it points at: the new player's villager order, worth 2 stars.
-            const string Cells = Layer + "UISynthesis/view/mainPanel/lattices/Viewport/Content/SynthesisLattice";
             Click(Guide + "btn");
             Shows("完成订单");
             Click(Guide + "bg");
             Shows("相同的物品可以合成");
             foreach (int from in new[] { 30, 32, 39 })
             {
-                Drag(Cells + "[" + from + "]/UISynthesisItem", Cells + "[31]");
+                Drag(Item(from), Cell(31));
                 Run(1);
             }
             // The 104 makes one of its goods at random: the guide asks for taps until a 111 is made.
@@ -254,7 +253,7 @@ namespace ET.Tests
                 Run(1);
             }
             int made = Cache.Instance.userInfoCache.userInfo.listUserSyntheses.Find(t => t.lId == 111 && t.lattice != 40).lattice;
-            Drag(Cells + "[" + made + "]/UISynthesisItem", Cells + "[40]");
+            Drag(Item(made), Cell(40));
             Shows("可以完成任务了，点击提交");
             Click(Guide + "btn");
             RunUntil(() => Text(Bar + "StarsBgImg/StarsTxt") == "2");

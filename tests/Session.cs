@@ -164,6 +164,19 @@ namespace ET.Tests
             Run(0.1f);
         }
 
+        /// <summary>
+        /// A cell of the merge board, and the item on it.
+        /// </summary>
+        public static string Cell(int lattice)
+        {
+            return Layer + "UISynthesis/view/mainPanel/lattices/Viewport/Content/SynthesisLattice[" + lattice + "]";
+        }
+
+        public static string Item(int lattice)
+        {
+            return Cell(lattice) + "/UISynthesisItem";
+        }
+
         public static string Text(string path)
         {
             return Find(path).GetComponent<UnityEngine.UI.Text>().text;
