@@ -146,8 +146,8 @@ namespace ET
             }
             
             // Find on ListBaseOperationSellGoods returns null when this building has no entry, and
-            // in that case the chained .sellGoods throws.
-            var unlock = SingleInstance<Cache>.Instance.baseData.ListBaseOperationSellGoods.Find(t => t.buildinId == lBaseUnlockBuildId).sellGoods.Find(t => t.nLevel == curUserBuilding.lockLevel + 1);
+            // in that case unlock is null as well.
+            var unlock = SingleInstance<Cache>.Instance.baseData.ListBaseOperationSellGoods.Find(t => t.buildinId == lBaseUnlockBuildId)?.sellGoods.Find(t => t.nLevel == curUserBuilding.lockLevel + 1);
             if (unlock == null)
             {
 	            return false;
