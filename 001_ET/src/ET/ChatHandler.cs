@@ -15,11 +15,9 @@ namespace ET
                         // The announcement is read as a plain string from the packet.
                         string szString = message.Get<string>();
                         UI ui = UIComponentSystem.Get(UIComponent.Instance, "UISystemMessage");
-                        // Without the system-message UI open, the announcement is dropped entirely
-                        // and no chat line is published either.
-                        if (ui == null)
-                            return;
-                        ui.GetComponent<UISystemMessageComponent>().Add(szString);//通知公告
+                        // Without the system-message UI open, the announcement is only published as a chat line.
+                        if (ui != null)
+                            ui.GetComponent<UISystemMessageComponent>().Add(szString);//通知公告
 
                         //聊天数据
                         ClientProtocol.ChientChatMessage chat = new ClientProtocol.ChientChatMessage();
