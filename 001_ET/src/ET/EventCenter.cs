@@ -24,6 +24,35 @@ namespace ET
         private Dictionary<string, UnityAction<object, object>> dicEventTwo = new Dictionary<string, UnityAction<object, object>>();
         private Dictionary<string, UnityAction<object, object, object>> dicEventThree = new Dictionary<string, UnityAction<object, object, object>>();
         private Dictionary<string, UnityAction<object, object, object, object>> dicEventFour = new Dictionary<string, UnityAction<object, object, object, object>>();
+        /// <summary>
+        /// Wrappers created by the typed AddListener overloads, keyed by event name and original action.
+        /// </summary>
+        private Dictionary<(string, System.Delegate), List<System.Delegate>> wrappers = new Dictionary<(string, System.Delegate), List<System.Delegate>>();
+
+        private void KeepWrapper(string eventName, System.Delegate action, System.Delegate wrapper)
+        {
+            if (!wrappers.TryGetValue((eventName, action), out List<System.Delegate> list))
+            {
+                list = new List<System.Delegate>();
+                wrappers.Add((eventName, action), list);
+            }
+            list.Add(wrapper);
+        }
+
+        private System.Delegate TakeWrapper(string eventName, System.Delegate action)
+        {
+            if (!wrappers.TryGetValue((eventName, action), out List<System.Delegate> list) || list.Count == 0)
+            {
+                return null;
+            }
+            System.Delegate wrapper = list[list.Count - 1];
+            list.RemoveAt(list.Count - 1);
+            if (list.Count == 0)
+            {
+                wrappers.Remove((eventName, action));
+            }
+            return wrapper;
+        }
 
         /// <summary>
         /// 广播事件无参数
@@ -117,6 +146,7 @@ namespace ET
             {
                 action((T1)t);
             };
+            KeepWrapper(eventName, action, action1);
             if (dicEventOne.ContainsKey(eventName))
             {
                 // Each call creates a new wrapper instance, so listeners added repeatedly all stay
@@ -140,6 +170,7 @@ namespace ET
             {
                 action((T1)t1, (T2)t2);
             };
+            KeepWrapper(eventName, action, action2);
             if (dicEventTwo.ContainsKey(eventName))
             {
                 dicEventTwo[eventName] = dicEventTwo[eventName] += action2;
@@ -159,6 +190,7 @@ namespace ET
             {
                 action((T1)t1, (T2)t2, (T3)t3);
             };
+            KeepWrapper(eventName, action, action3);
             if (dicEventThree.ContainsKey(eventName))
             {
                 dicEventThree[eventName] = dicEventThree[eventName] += action3;
@@ -180,6 +212,7 @@ namespace ET
                 action((T1)t1, (T2)t2, (T3)t3, (T4)t4);
             };
 
+            KeepWrapper(eventName, action, action4);
             if (dicEventFour.ContainsKey(eventName))
             {
                 dicEventFour[eventName] = dicEventFour[eventName] += action4;
@@ -221,17 +254,13 @@ namespace ET
                 return;
             }
 
-            // Builds a wrapper around the typed action to remove, in the same form that
-            // AddListener stores.
-            UnityAction<object> action1 = t =>
-            {
-                action((T1)t);
-            };
+            // Looks up the wrapper that AddListener stored for this typed action.
+            UnityAction<object> action1 = (UnityAction<object>)TakeWrapper(eventName, action);
             if (dicEventOne[eventName].GetInvocationList().Length != 0)
             {
                 dicEventOne[eventName] = dicEventOne[eventName] -= action1;
             }
-            if (dicEventOne[eventName].GetInvocationList().Length == 0)
+            if (dicEventOne[eventName] == null || dicEventOne[eventName].GetInvocationList().Length == 0)
             {
                 dicEventOne.Remove(eventName);
             }
@@ -246,15 +275,12 @@ namespace ET
                 return;
             }
 
-            UnityAction<object, object> action1 = (t1, t2) =>
-            {
-                action((T1)t1, (T2)t2);
-            };
+            UnityAction<object, object> action1 = (UnityAction<object, object>)TakeWrapper(eventName, action);
             if (dicEventTwo[eventName].GetInvocationList().Length != 0)
             {
                 dicEventTwo[eventName] = dicEventTwo[eventName] -= action1;
             }
-            if (dicEventTwo[eventName].GetInvocationList().Length == 0)
+            if (dicEventTwo[eventName] == null || dicEventTwo[eventName].GetInvocationList().Length == 0)
             {
                 dicEventTwo.Remove(eventName);
             }
@@ -269,15 +295,12 @@ namespace ET
                 return;
             }
 
-            UnityAction<object, object, object> action1 = (t1, t2, t3) =>
-            {
-                action((T1)t1, (T2)t2, (T3)t3);
-            };
+            UnityAction<object, object, object> action1 = (UnityAction<object, object, object>)TakeWrapper(eventName, action);
             if (dicEventThree[eventName].GetInvocationList().Length != 0)
             {
                 dicEventThree[eventName] = dicEventThree[eventName] -= action1;
             }
-            if (dicEventThree[eventName].GetInvocationList().Length == 0)
+            if (dicEventThree[eventName] == null || dicEventThree[eventName].GetInvocationList().Length == 0)
             {
                 dicEventThree.Remove(eventName);
             }
@@ -292,15 +315,12 @@ namespace ET
                 return;
             }
 
-            UnityAction<object, object, object, object> action1 = (t1, t2, t3, t4) =>
-            {
-                action((T1)t1, (T2)t2, (T3)t3, (T4)t4);
-            };
+            UnityAction<object, object, object, object> action1 = (UnityAction<object, object, object, object>)TakeWrapper(eventName, action);
             if (dicEventFour[eventName].GetInvocationList().Length != 0)
             {
                 dicEventFour[eventName] = dicEventFour[eventName] -= action1;
             }
-            if (dicEventFour[eventName].GetInvocationList().Length == 0)
+            if (dicEventFour[eventName] == null || dicEventFour[eventName].GetInvocationList().Length == 0)
             {
                 dicEventFour.Remove(eventName);
             }
