@@ -914,7 +914,8 @@ namespace ET
                 transform.DOLocalPath(posPath.ToArray(), pathDat.distance *  0.005f / speed / UIWorldComponent.Instance.wordSpeed, PathType.CatmullRom, PathMode.TopDown2D)
                     .OnWaypointChange((index) =>
                     {
-                        OnNextPoint(pathDat.path[index]);
+                        if (index < pathDat.path.Length)
+                            OnNextPoint(pathDat.path[index]);
                     })
                     .OnComplete(() =>
                     {

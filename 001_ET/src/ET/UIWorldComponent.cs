@@ -1380,7 +1380,8 @@ namespace ET
                 // takes 5 s. Facing is updated at every waypoint.
                 movePlayer.DOLocalPath(path.ToArray(), pathDat.distance * 0.01f / speed, PathType.CatmullRom, PathMode.TopDown2D).OnWaypointChange(index =>
                 {
-                    SelfOnNextPoint(movePlayer, armature, pathDat.path[index], nextSetFlipX);
+                    if (index < pathDat.path.Length)
+                        SelfOnNextPoint(movePlayer, armature, pathDat.path[index], nextSetFlipX);
                 }).OnComplete(() =>
                 {
                     
