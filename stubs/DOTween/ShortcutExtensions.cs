@@ -66,7 +66,7 @@ namespace DG.Tweening
             => By(target, () => target.localEulerAngles, v => target.localEulerAngles = v, byValue, duration);
 
         // Straight lines through the waypoints (the curve type is not drawn); OnWaypointChange gets n + 1
-        // when waypoint n (not the last) is reached, the index of the next point counting the start as 0.
+        // when waypoint n is reached, its index counting the start as 0.
         public static Tweener DOLocalPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear, PathMode pathMode = PathMode.Full3D)
         {
             var points = new Vector3[path.Length + 1];
@@ -92,7 +92,7 @@ namespace DG.Tweening
                 }
                 float seg = at[i] - at[i - 1];
                 target.localPosition = Lerp(points[i - 1], points[i], seg > 0 ? (d - at[i - 1]) / seg : 1);
-                while (reached < path.Length - 1 && at[reached + 1] <= d && !t.killed)
+                while (reached < path.Length && at[reached + 1] <= d && !t.killed)
                 {
                     reached++;
                     t.onWaypoint?.Invoke(reached);

@@ -391,7 +391,8 @@ namespace ET
 						}
 						handlingCount++;
 						PlayCurAnimation(handlingCount, curProducts.rawPlace);
-						OnNextPoint(path[index]);
+						if (index < path.Count)
+							OnNextPoint(path[index]);
 						// Carrying stops at 3 items. The tween is killed, so the items left stay
 						// in place.
 						if (handlingCount >= 3)
@@ -599,7 +600,8 @@ namespace ET
 					handlingTransforms[index - 1].gameObject.SetActive(false);
 					handlingCount++;
 					PlayCurAnimation(handlingCount, 1);
-					OnNextPoint(path[index]);
+					if (index < path.Count)
+						OnNextPoint(path[index]);
 					// At 3 items the walk is cut short. Items not reached stay active for the next
 					// trip.
 					if (handlingCount >= 3)
@@ -730,7 +732,8 @@ namespace ET
 				OnNextPoint(pathList[0]);
 				transform.DOLocalPath(pathList.ToArray(), pathDat.distance * 0.01f, PathType.CatmullRom, PathMode.TopDown2D).OnWaypointChange((index) =>
 				{
-					OnNextPoint(pathDat.path[index]);
+					if (index < pathDat.path.Length)
+						OnNextPoint(pathDat.path[index]);
 				}).OnComplete(() =>
 				{
 					moveEndAction?.Invoke();
