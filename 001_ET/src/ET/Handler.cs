@@ -192,18 +192,20 @@ namespace ET
                 return;
             }
             
+            SocketModel message;
             try
             {
-                SocketModel message = await NetWork.Instance.GetLogin().Call((byte)MsgType.Login, (int)cmd, data);
+                message = await NetWork.Instance.GetLogin().Call((byte)MsgType.Login, (int)cmd, data);
                 Wait.Hide();
-                action.Invoke(message);
             }
             catch (Exception e)
             {
                 Debug.LogWarning(string.Format("丢包:{0},重新请求", cmd) + e.Message);
                 await System.Threading.Tasks.Task.Delay(500);
                 LoginRequest(cmd, data, action);
+                return;
             }
+            action.Invoke(message);
         }
 
         /// <summary>
@@ -220,11 +222,11 @@ namespace ET
                 return;
             }
                 
+            SocketModel message;
             try
             {
                 Wait.Hide();
-                SocketModel message = await NetWork.Instance.GetGame().Call((byte)MsgType.GameServer, (int)cmd, data);
-                action.Invoke(message);
+                message = await NetWork.Instance.GetGame().Call((byte)MsgType.GameServer, (int)cmd, data);
             }
             catch (Exception e)
             {
@@ -232,7 +234,9 @@ namespace ET
                 Debug.LogError(e.ToString());
                 await System.Threading.Tasks.Task.Delay(500);
                 GameRequest(cmd, data, action);
+                return;
             }
+            action.Invoke(message);
         }
 
 
@@ -253,18 +257,20 @@ namespace ET
             }
 
 
+            SocketModel message;
             try
             {
-                SocketModel message = await NetWork.Instance.GetGame().Call((byte)MsgType.StoreServer, (int)cmd, data);
+                message = await NetWork.Instance.GetGame().Call((byte)MsgType.StoreServer, (int)cmd, data);
                 Wait.Hide();
-                action.Invoke(message);
             }
             catch (Exception)
             {
                 Debug.LogWarning(string.Format("丢包:{0},重新请求", cmd));
                 await System.Threading.Tasks.Task.Delay(500);
                 StoreRequest(cmd, data, action);
+                return;
             }
+            action.Invoke(message);
 
         }
 
