@@ -218,6 +218,7 @@ namespace ET
                     // The lookup reads manufacturingResult, so it has to stay ahead of the line
                     // that clears it.
                     HeroInfo otheHeroInfo = SingleInstance<Cache>.Instance.userInfoCache.userInfo.listHero.Find(t => t.lId == manufacturingResult.lHeroId);
+                    otheHeroInfo.eState = HeroInfo.CurState.空闲;
 
                     self.manufacturingResult = null;
                     self.eLotState = LotState.空闲;
