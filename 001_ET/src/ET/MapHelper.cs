@@ -115,9 +115,9 @@ namespace ET
                 var node = openedList[0];
                 for (int i = 1, size = openedList.Count; i < size; i++)
                 {
-                    // A candidate wins only if its fCost is no higher and its hCost is strictly
-                    // lower, so an entry with lower fCost but equal or higher hCost is not picked.
-                    if (openedList[i].fCost <= node.fCost && openedList[i].hCost < node.hCost)
+                    // A candidate wins if its fCost is lower, or if its fCost is equal and its hCost
+                    // is strictly lower.
+                    if (openedList[i].fCost < node.fCost || (openedList[i].fCost == node.fCost && openedList[i].hCost < node.hCost))
                     {
                             node = openedList[i];
                     }
