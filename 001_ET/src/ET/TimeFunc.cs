@@ -15,8 +15,7 @@ namespace ET
         /// <returns></returns>
         public static long GetTimeStamp()
         {
-            // Returns milliseconds since the Unix epoch as measured by ConvertDateTimeToInt, so
-            // the result carries whatever local-offset shift that method applies.
+            // Returns milliseconds since the Unix epoch as measured by ConvertDateTimeToInt.
             return ConvertDateTimeToInt(System.DateTime.UtcNow);
         }
 
@@ -27,12 +26,11 @@ namespace ET
         /// <returns></returns>
         public static long ConvertDateTimeToInt(System.DateTime time)
         {
-            // The epoch is converted to local time, so its Ticks include the local UTC offset;
-            // subtracting it from a UTC time shifts the result by that offset.
-            System.DateTime startTime = TimeZoneInfo.ConvertTime(new System.DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc), TimeZoneInfo.Local);// 当地时区
+            // The epoch and the given time are both taken in UTC, so no local offset enters the result.
+            System.DateTime startTime = new System.DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);// UTC
             // One tick is 100 ns, so dividing by 10000 gives milliseconds, a 13-digit value for
             // current dates.
-            long t = (time.Ticks - startTime.Ticks) / 10000;   //除10000调整为13位      
+            long t = (time.ToUniversalTime().Ticks - startTime.Ticks) / 10000;   //除10000调整为13位      
             return t;
         }
 
