@@ -767,6 +767,11 @@ namespace ET
                 }
             });
         }
+        private void SetHastenReceiveListeners()
+        {
+            hastenReceiveBtn.onClick.AddListener(() => { ReceiveHastenSilver(false); });
+            doubleHastenReceiveBtn.onClick.AddListener(() => { MelravanGameHelper.ShowRewardAd(() => { ReceiveHastenSilver(true); }); });
+        }
         private void HastenEndPanelHide()
         {
             animCom.CloseAnimation(hastenEndPanel, () =>
@@ -790,6 +795,10 @@ namespace ET
             }
             SingleInstance<Handler>.Instance.GameRequest(GameCmd.Cmd_AddCurrency, currency, async (message) =>
             {
+                if (message.code != 200)
+                {
+                    SetHastenReceiveListeners();
+                }
                 if (message.code == 400)
                 {
                     PromotBox.Show(message.Get<string>());
