@@ -23,8 +23,8 @@ namespace ET
 
         public override void OnRemove(UIComponent uiComponent)
         {
-            // Unloads a bundle with a name other than the dialog's own.
-            SingleInstance<ResCache>.Instance.UnBundle("UIAddCurrency".StringToAB());
+            // Unloads the dialog's own bundle.
+            SingleInstance<ResCache>.Instance.UnBundle("UIOfflineEarnings".StringToAB());
         }
     }
 }
