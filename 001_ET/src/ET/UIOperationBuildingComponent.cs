@@ -1707,7 +1707,7 @@ namespace ET
 		/// </summary>
 		public void CurCountUpdate()
 		{
-			if (isFinishSetDate == false)
+			if (isFinishSetDate == false || curUserBuildingDate == null)
 			{
 				return;
 			}
