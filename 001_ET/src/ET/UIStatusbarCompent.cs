@@ -1062,6 +1062,7 @@ namespace ET
             else
             {
                 CarcatureParent.gameObject.SetActive(false);
+                CarcaturePanel.gameObject.SetActive(false);
                 showEndAction?.Invoke();
             }
 
