@@ -346,7 +346,7 @@ namespace ET
         // 结束拖拽
         public void OnEndDrag(PointerEventData eventData)
         {
-            if (isLock)                     // 如果为锁定状态时，直接返回。
+            if (isLock || !isDrage)                     // 如果为锁定状态时，直接返回。
             {
                 return;
             }
