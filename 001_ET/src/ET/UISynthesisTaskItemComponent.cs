@@ -73,6 +73,7 @@ namespace ET
             if(curTask.taskStars != 0)
             {
                 taskStars.text = curTask.taskStars.ToString();
+                taskStars.transform.parent.parent.gameObject.SetActive(true);
             }
             else
             {
