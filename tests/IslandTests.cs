@@ -318,6 +318,26 @@ namespace ET.Tests
         }
 
         [Fact]
+        public void TheCaravansVisitorsComeAlsoWhenNoOtherVisitorIsOnTheIsland()
+        {
+            string account = Start(u =>
+            {
+                u.userVillagers.Clear();
+                u.attractVisitorsBaseNum = 0;
+            });
+            lock (Server.Gate)
+            {
+                Server.Accounts[account].NextCaravan = 1;
+            }
+            RunUntil(() => GameObject.Find(Tips + "caravanseraiTip") != null);
+            Click(Tips + "caravanseraiTip");
+            Click(M + "caravanseraiPanel/bg/receiveBtn");
+            RunUntil(() => Me.userCaravanseraiVisitors.Count == 5);
+            Assert.Empty(Me.userVisitors);
+            Assert.All(Me.userCaravanseraiVisitors, v => Assert.NotNull(PlayerComponent.Instance.Get(v.lId)));
+        }
+
+        [Fact]
         public void SpeedUpRunsDownItsEnergyPaysItsBonusAndRefillsForDiamonds()
         {
             string account = Start(u =>

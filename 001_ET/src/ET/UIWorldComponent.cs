@@ -849,7 +849,7 @@ namespace ET
         /// </summary>
         public void UpdateVisitor()
         {
-            if (SingleInstance<Cache>.Instance.userInfoCache.userInfo.userVisitors.Count > 0)
+            if (SingleInstance<Cache>.Instance.userInfoCache.userInfo.userVisitors.Count > 0 || SingleInstance<Cache>.Instance.userInfoCache.userInfo.userCaravanseraiVisitors.Count > 0)
             {
                 // 找到当前在进行场景的人
                 List<long> curLongs = new List<long>();
