@@ -251,12 +251,12 @@ public static class GlobalFunc
 
     public static string NumberToString(float value)
     {
-        return NumberToString(decimal.Parse(value.ToString()));
+        return NumberToString((decimal)value);
     }
 
     public static string NumberToString(double value)
     {
-        return NumberToString(decimal.Parse(value.ToString()));
+        return NumberToString((decimal)value);
     }
 
     public static string NumberToString(long value)
