@@ -58,7 +58,7 @@ public sealed class ApmAgent
         }
         try
         {
-            if (typeof(Exception) != eventArgs.ExceptionObject.GetType())
+            if (!(eventArgs.ExceptionObject is Exception))
             {
                 return;
             }
