@@ -55,8 +55,11 @@ namespace FenvaDex.Union {
             if (this._androidBannerAd == null) {
                 Log.E("LG_AD_BannerRemoveBannerAd -- androidBannerAd is null... ");
             } else {
+                AndroidJavaObject bannerAd = this._androidBannerAd;
                 LGAndroidCoreObjectFactory.RunOnAndroidUIThread(delegate() {
-                    this._androidBannerAd.Call("remove", new object[0]);
+                    if (this._androidBannerAd != null) {
+                        bannerAd.Call("remove", new object[0]);
+                    }
                 });
             }
         }
