@@ -40,7 +40,7 @@ public class To2DButton : MonoBehaviour
         {
             try
             {
-                 oldTouchPos = Input.compositionCursorPos;
+                 oldTouchPos = Input.mousePosition;
                 Collider2D col2d = Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition));
                 // Only fires when this object's collider is the one OverlapPoint returns and no UI
                 // element is selected, so a press over selected UI does not count.
@@ -64,7 +64,7 @@ public class To2DButton : MonoBehaviour
             if(render != null) render.color = Color.white;
             // A release counts as a click only if the press started on this button and the cursor
             // moved less than 5 units since the press.
-            if (isEvent && Vector2.Distance(Input.compositionCursorPos, oldTouchPos) < 5)
+            if (isEvent && Vector2.Distance(Input.mousePosition, oldTouchPos) < 5)
             {
                 if (onClick != null)
                 {

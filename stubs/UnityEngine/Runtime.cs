@@ -135,7 +135,6 @@ namespace UnityEngine
     public static class Input
     {
         public static Vector3 mousePosition { get; set; }
-        public static Vector2 compositionCursorPos => Vector2.zero;
         public static int touchCount => 0;
         public static Touch GetTouch(int index) => new Touch();
         public static bool GetMouseButton(int button) => false;
