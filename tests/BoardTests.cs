@@ -7,7 +7,7 @@ using static ET.Tests.Session;
 namespace ET.Tests
 {
     /// <summary>
-    /// The merge board (jobs 21-31), from the start, against the stand-in server. The new player's
+    /// The merge board, from the start, against the stand-in server. The new player's
     /// board: 101 at 30 and 31, 102 at 32, 103 at 39, 111 at 40, 201 at 22, unknown 121/112/113 at
     /// 21/23/41, a cobweb-locked 122 at 48, the backpack 166 at 62; 20 diamonds; a 241 on the
     /// shelves; a villager order (112, 2 stars) and a building order (2 x 112, 50 silver).

@@ -7,7 +7,7 @@ using static ET.Tests.Session;
 namespace ET.Tests
 {
     /// <summary>
-    /// The buildings (jobs 15-20), from the start, against the stand-in server: unlocking from the
+    /// The buildings, from the start, against the stand-in server: unlocking from the
     /// plot, upgrades, goods research, the statue's wishes, sales slots and the building list.
     /// </summary>
     public class BuildingTests

@@ -16,7 +16,7 @@ namespace ET.Tests
             return UIWorldComponent.Instance.AddChild<Player, GameObject>(EX.CreatePrefab(Game.Scene, BundleType.gameWorldRole_Visitor));
         }
 
-        // Issue 3: the event system and the timer.
+        // The event system and the timer.
 
         [Fact]
         public void AwakeIsPickedByArgumentType()
@@ -73,7 +73,7 @@ namespace ET.Tests
             Assert.True(audio.IsDisposed);
         }
 
-        // Issue 4: the UI framework and the shipped map grid.
+        // The UI framework and the shipped map grid.
 
         [Fact]
         public void ShowTwiceOpensOneScreen()
@@ -116,7 +116,7 @@ namespace ET.Tests
             ServerProtocol.Grid end = cells.Last(c => c.Walkable);
             ServerProtocol.Grid wall = cells.First(c => !c.Walkable);
 
-            // Issue 8: the nodes come back as walkable cells, each a step from the one before, ending at the end.
+            // The nodes come back as walkable cells, each a step from the one before, ending at the end.
             Vector3[] path = helper.FindPath(new Vector2Int(start.indeX, start.indeY), new Vector2Int(end.indeX, end.indeY)).path;
             Assert.NotEmpty(path);
             ServerProtocol.Grid prev = start;

@@ -9,7 +9,7 @@ namespace ET.Tests
 {
     public class NetworkTests
     {
-        // Issue 5: requests, replies and pushes through Handler.
+        // Requests, replies and pushes through Handler.
 
         [Fact]
         public void RepliesComeThroughTheCallbackInRequestOrder()
@@ -37,7 +37,7 @@ namespace ET.Tests
             RunUntil(() => Cache.Instance.userInfoCache.userInfo.eachMinSilver == "777");
         }
 
-        // Issue 6: what the login and the entry leave in the cache.
+        // What the login and the entry leave in the cache.
 
         [Fact]
         public void LoginFillsServerListAndTablesThenEntersWithTheUserInfo()

@@ -8,7 +8,7 @@ namespace ET.Tests
 {
     /// <summary>
     /// The status bar, stamina, daily tasks, sign-in, main tasks, offline earnings, the tutorial,
-    /// rewarded ads and the GM panel (jobs 32-40), from the start, against the stand-in server.
+    /// rewarded ads and the GM panel, from the start, against the stand-in server.
     /// </summary>
     public class ProgressionTests
     {
@@ -45,7 +45,6 @@ namespace ET.Tests
             Run(1);
         }
 
-        // Job 32.
         [Fact]
         public void StatusBarShowsThePlayerAndTheSettingsSwitchSound()
         {
@@ -83,7 +82,6 @@ namespace ET.Tests
             Assert.Null(GameObject.Find(Layer + "UIStatusBar/GameSet"));
         }
 
-        // Job 33.
         [Fact]
         public void StaminaComesBackEveryTwoMinutesAndDiamondsBuyMore()
         {
@@ -104,7 +102,6 @@ namespace ET.Tests
             Assert.Equal(10, User(account).nSeashellCurrency);
         }
 
-        // Job 34.
         [Fact]
         public void DailyTasksPayTheirRewardOnce()
         {
@@ -144,7 +141,6 @@ namespace ET.Tests
             }
         }
 
-        // Job 35.
         [Fact]
         public void SignInStampsTodayAndRefusesItTwice()
         {
@@ -166,7 +162,6 @@ namespace ET.Tests
             Assert.Equal(1, User(account).activeTasksSingnIn.signInTimes);
         }
 
-        // Job 36.
         [Fact]
         public void MainTaskPaysSilverAndGoOpensTheBuilding()
         {
@@ -192,7 +187,6 @@ namespace ET.Tests
             Assert.Null(GameObject.Find(Layer + "UIMainTask"));
         }
 
-        // Job 37.
         [Fact]
         public void OfflineEarningsArePaidTwiceAfterAnAd()
         {
@@ -212,7 +206,6 @@ namespace ET.Tests
             Assert.Equal("0", User(account).OfflineEarnings);
         }
 
-        // Job 38.
         [Fact]
         public void TutorialLeadsToTheShopAndSavesTheStep()
         {
@@ -260,7 +253,6 @@ namespace ET.Tests
             Shows("有星星就可以");
         }
 
-        // Job 39.
         [Fact]
         public void RewardedAdRefillsStaminaAndCountsTheView()
         {
@@ -278,7 +270,6 @@ namespace ET.Tests
             }
         }
 
-        // Job 40.
         [Fact]
         public void GmPanelUnlocksBuildingsAndGivesItems()
         {

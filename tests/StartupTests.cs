@@ -14,7 +14,7 @@ namespace ET.Tests
 {
     public class StartupTests : System.IDisposable
     {
-        // Issue 14: the hot-update download (job 1) and the reconnect after a dropped link (job 2).
+        // The hot-update download and the reconnect after a dropped link.
         private const string HotUpdate = "/Global/UI/UILayer/HotUpdate(Clone)";
         private readonly string persistent = Application.persistentDataPath;
         private readonly string hotfix;
