@@ -655,17 +655,7 @@ namespace ET
             animCom.ShowAnimation(hastenEndPanel, null, UISCTransformAnimCompent.AnimType.CenterScaleInOut);
             hastenReceiveBtn.onClick.RemoveAllListeners();
             doubleHastenReceiveBtn.onClick.RemoveAllListeners();
-            hastenReceiveBtn.onClick.AddListener(() =>
-            {
-                ReceiveHastenSilver(false);
-            });
-            doubleHastenReceiveBtn.onClick.AddListener(() =>
-            {
-                MelravanGameHelper.ShowRewardAd(() =>
-                {
-                    ReceiveHastenSilver(true);
-                });
-            });
+            SetHastenReceiveListeners();
             SaveWorldHastenTime();
         }
 
@@ -769,8 +759,17 @@ namespace ET
         }
         private void SetHastenReceiveListeners()
         {
-            hastenReceiveBtn.onClick.AddListener(() => { ReceiveHastenSilver(false); });
-            doubleHastenReceiveBtn.onClick.AddListener(() => { MelravanGameHelper.ShowRewardAd(() => { ReceiveHastenSilver(true); }); });
+            hastenReceiveBtn.onClick.AddListener(() =>
+            {
+                ReceiveHastenSilver(false);
+            });
+            doubleHastenReceiveBtn.onClick.AddListener(() =>
+            {
+                MelravanGameHelper.ShowRewardAd(() =>
+                {
+                    ReceiveHastenSilver(true);
+                });
+            });
         }
         private void HastenEndPanelHide()
         {
