@@ -384,6 +384,7 @@ namespace ET.Tests
         {
             Assert.Equal("1000", LargeNumberHelper.StringIntAdd("999", "1"));
             Assert.Equal("-2", LargeNumberHelper.StringIntAdd("-5", "3"));
+            Assert.Equal("-8", LargeNumberHelper.StringIntAdd("-5", "-3"));
             Assert.Equal("999", LargeNumberHelper.StringIntSub("1000", "1"));
             Assert.Equal("-7", LargeNumberHelper.StringIntSub("5", "12"));
             Assert.Equal("0", LargeNumberHelper.StringIntSub("100", "100"));

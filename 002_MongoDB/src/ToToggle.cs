@@ -9,8 +9,7 @@ public class ToToggle : Toggle
             return;
         }
 
-        // After the first press the Image stops receiving raycasts, so later presses on this Image
-        // do not reach the toggle.
+        // While pressed the Image stops receiving raycasts; letting go turns them on again.
         transform.GetComponent<Image>().raycastTarget = false;
         base.OnPointerDown(eventData);
     }
@@ -21,6 +20,7 @@ public class ToToggle : Toggle
         {
             return;
         }
+        transform.GetComponent<Image>().raycastTarget = true;
         base.OnPointerUp(eventData);
     }
 }

@@ -92,13 +92,13 @@ namespace ET
 
         public void LoadPath()
         {
-            // Id 6 uses the path file for id 0. The property itself is overwritten, so later id
-            // comparisons on this building see 0.
+            // Id 6 uses the path file for id 0; the building keeps its own id.
+            long lPathId = lBuildingId;
             if (lBuildingId == 6)
             {
-                lBuildingId = 0;
+                lPathId = 0;
             }
-            string str = string.Format("BuildingPath_{0}", lBuildingId);
+            string str = string.Format("BuildingPath_{0}", lPathId);
 
             TextAsset jsonText = EX.GetBundle<TextAsset>(Game.Scene, str);
             // Expects a list of {lid, pathData{path[{x,y,z}], distance}}. A missing asset leaves

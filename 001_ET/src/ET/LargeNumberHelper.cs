@@ -80,6 +80,8 @@ namespace ET
             else                //两数都为负
             {
                 //-a+(-b)=-(a+b)
+                augend = augend.Remove(0, 1);
+                addend = addend.Remove(0, 1);
                 int augendLength = augend.Length - 1;       //被增数数字长度
                 int addendLength = addend.Length - 1;       //增数数字长度
                 int tempValue = 0;          //进位值

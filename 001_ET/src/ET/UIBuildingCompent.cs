@@ -185,7 +185,8 @@ namespace ET
             // no icon at all.
             icon.gameObject.SetActive(false);
 
-
+            // The player's count of the currency; the player data holds no gold, so 金币 keeps stars.
+            int ownCount = Cache.Instance.userInfoCache.userInfo.stars;
             switch (type)
             {
                 case RewardType.星星:
@@ -200,10 +201,12 @@ namespace ET
                     // The diamond reward displays the seashell icon.
                     name.text = "钻石";
                     seaShellIcon.gameObject.SetActive(true);
+                    ownCount = Cache.Instance.userInfoCache.userInfo.nSeashellCurrency;
                     break;
                 case RewardType.体力:
                     name.text = "体力";
                     staminaIcon.gameObject.SetActive(true);
+                    ownCount = Cache.Instance.userInfoCache.userInfo.Stamina;
                     break;
             }
 
@@ -211,9 +214,8 @@ namespace ET
             {
                 this.curCount.gameObject.SetActive(true);
                 this.NumText.gameObject.SetActive(false);
-                // The requirement color always compares with the player's stars, whatever currency
-                // type is set.
-                this.curCount.text = ImageHelper.GetRequireStrOrNo(count.ToString(), (Cache.Instance.userInfoCache.userInfo.stars > count), "367976", "d0726b");
+                // The requirement is met when the player holds at least count of that currency.
+                this.curCount.text = ImageHelper.GetRequireStrOrNo(count.ToString(), (ownCount >= count), "367976", "d0726b");
             }
             else
             {

@@ -53,16 +53,15 @@ namespace ET
 
         private void OnOkClick()
         {
-            // The callback runs before Close, so a callback that calls Show again is hidden right
-            // after.
-            this.okAction?.Invoke();
+            // Close runs before the callback, so a callback that calls Show again stays shown.
             this.Close();
+            this.okAction?.Invoke();
         }
 
         private void OnCancelClick()
         {
-            this.cancelAction?.Invoke();
             this.Close();
+            this.cancelAction?.Invoke();
         }
 
         public void Close()

@@ -58,7 +58,7 @@ namespace ET
 
         public override void OnRemove(UIComponent uiComponent)
         {
-            ResCache.Instance.UnBundle(AssetBundleHelper.StringToAB(BundleType.UILogin));
+            ResCache.Instance.UnBundle(AssetBundleHelper.StringToAB(BundleType.UISystemMessage));
         }
     }
 }
